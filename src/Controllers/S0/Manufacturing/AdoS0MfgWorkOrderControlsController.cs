@@ -1,0 +1,112 @@
+using System;
+using System.Threading.Tasks;
+using Admin.NET.Core;
+using Admin.NET.Plugin.DradaVo.Dto.S0.Manufacturing;
+using Admin.NET.Plugin.DradaVo.Dto.S0.Sales;
+using Admin.NET.Plugin.DradaVo.Entity.S0.Manufacturing;
+using Admin.NET.Plugin.DradaVo.Infrastructure;
+using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Mvc;
+
+namespace Admin.NET.Plugin.DradaVo.Controllers.S0.Manufacturing;
+
+[ApiController]
+[Route("api/s0/manufacturing/work-order-controls")]
+[AllowAnonymous]
+[NonUnify]
+public class AdoS0MfgWorkOrderControlsController : ControllerBase
+{
+    private readonly SqlSugarRepository<AdoS0MfgWorkOrderControl> _rep;
+
+    public AdoS0MfgWorkOrderControlsController(SqlSugarRepository<AdoS0MfgWorkOrderControl> rep)
+    {
+        _rep = rep;
+    }
+
+    [HttpGet]
+    public async Task<IActionResult> GetPagedAsync([FromQuery] AdoS0MfgWorkOrderControlQueryDto q)
+    {
+        var page = q.EffectivePage;
+        var pageSize = q.PageSize;
+        (page, pageSize) = PagingGuard.Normalize(page, pageSize, 200);
+        var query = _rep.AsQueryable()
+            .WhereIF(q.CompanyRefId.HasValue, x => x.CompanyRefId == q.CompanyRefId!.Value)
+            .WhereIF(q.FactoryRefId.HasValue, x => x.FactoryRefId == q.FactoryRefId!.Value)
+            .WhereIF(!string.IsNullOrWhiteSpace(q.Keyword), x => x.Code.Contains(q.Keyword!) || x.Name.Contains(q.Keyword!))
+            .WhereIF(q.IsEnabled.HasValue, x => x.IsEnabled == q.IsEnabled!.Value);
+
+        var total = await query.CountAsync();
+        var items = await query.OrderByDescending(x => x.CreatedAt)
+            .Skip((page - 1) * pageSize)
+            .Take(pageSize)
+            .ToListAsync();
+        return Ok(new { total, page, pageSize, items });
+    }
+
+    [HttpGet("{id:long}")]
+    public async Task<IActionResult> GetAsync(long id)
+    {
+        var data = await _rep.GetByIdAsync(id);
+        return data == null ? NotFound() : Ok(data);
+    }
+
+    [HttpPost]
+    public async Task<IActionResult> CreateAsync([FromBody] AdoS0MfgWorkOrderControlUpsertDto dto)
+    {
+        var entity = new AdoS0MfgWorkOrderControl
+        {
+            CompanyRefId = dto.CompanyRefId,
+            FactoryRefId = dto.FactoryRefId,
+            Code = dto.Code,
+            Name = dto.Name,
+            ControlType = dto.ControlType,
+            ParamValue = dto.ParamValue,
+            Remark = dto.Remark,
+            IsEnabled = dto.IsEnabled,
+            CreatedAt = DateTime.Now
+        };
+        await _rep.AsInsertable(entity).ExecuteReturnEntityAsync();
+        return Ok(entity);
+    }
+
+    [HttpPut("{id:long}")]
+    public async Task<IActionResult> UpdateAsync(long id, [FromBody] AdoS0MfgWorkOrderControlUpsertDto dto)
+    {
+        var entity = await _rep.GetByIdAsync(id);
+        if (entity == null)
+            return NotFound();
+        entity.CompanyRefId = dto.CompanyRefId;
+        entity.FactoryRefId = dto.FactoryRefId;
+        entity.Code = dto.Code;
+        entity.Name = dto.Name;
+        entity.ControlType = dto.ControlType;
+        entity.ParamValue = dto.ParamValue;
+        entity.Remark = dto.Remark;
+        entity.IsEnabled = dto.IsEnabled;
+        entity.UpdatedAt = DateTime.Now;
+        await _rep.AsUpdateable(entity).ExecuteCommandAsync();
+        return Ok(entity);
+    }
+
+    [HttpPatch("{id:long}/toggle-enabled")]
+    public async Task<IActionResult> ToggleEnabledAsync(long id, [FromBody] AdoS0ToggleEnabledDto dto)
+    {
+        var entity = await _rep.GetByIdAsync(id);
+        if (entity == null)
+            return NotFound();
+        entity.IsEnabled = dto.IsEnabled;
+        entity.UpdatedAt = DateTime.Now;
+        await _rep.AsUpdateable(entity).ExecuteCommandAsync();
+        return Ok(entity);
+    }
+
+    [HttpDelete("{id:long}")]
+    public async Task<IActionResult> DeleteAsync(long id)
+    {
+        var entity = await _rep.GetByIdAsync(id);
+        if (entity == null)
+            return NotFound();
+        await _rep.DeleteAsync(entity);
+        return Ok(new { message = "删除成功" });
+    }
+}
