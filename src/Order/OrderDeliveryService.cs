@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using Admin.NET.Core;
 using Admin.NET.Plugin.DradaVo.Entity;
-using Admin.NET.Plugin.DradaVo.Entity.Order;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using System.Linq;

@@ -1,0 +1,11 @@
+global using System.ComponentModel;
+global using Microsoft.AspNetCore.Authorization;
+global using Microsoft.AspNetCore.Mvc;
+global using SqlSugar;
+global using Admin.NET.Core;
+global using Furion.DependencyInjection;
+global using Furion.DynamicApiController;
+global using Furion.FriendlyException;
+global using Yitter.IdGenerator;
+global using Admin.NET.Plugin.DradaVo.Infrastructure;
+global using Admin.NET.Plugin.DradaVo.Entity.S0.Manufacturing;

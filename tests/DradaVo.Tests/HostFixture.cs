@@ -1,0 +1,71 @@
+using System.Net.Http.Json;
+using System.Text.Json.Nodes;
+using Dapper;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Mvc.Testing;
+using MySqlConnector;
+
+namespace DradaVo.Tests;
+
+/// <summary>The host with the real plug-in, started once on a new, empty MariaDB database.</summary>
+public sealed class HostFixture : IDisposable
+{
+    public string ConnectionString { get; }
+    private readonly WebApplicationFactory<Program> _factory;
+    public HttpClient Client { get; }
+
+    public HostFixture()
+    {
+        var csb = new MySqlConnectionStringBuilder(Environment.GetEnvironmentVariable("ConnectionStrings__Default")
+            ?? "Server=localhost;Port=3306;User ID=dradavo;Password=dradavo;AllowUserVariables=true") { Database = "" };
+        using (var server = new MySqlConnection(csb.ConnectionString))
+            server.Execute("DROP DATABASE IF EXISTS dradavo_test; CREATE DATABASE dradavo_test CHARACTER SET utf8mb4;");
+        csb.Database = "dradavo_test";
+        ConnectionString = csb.ConnectionString;
+        _factory = StartHost();
+        Client = _factory.CreateClient();
+    }
+
+    public WebApplicationFactory<Program> StartHost() =>
+        new WebApplicationFactory<Program>().WithWebHostBuilder(b => b.UseSetting("ConnectionStrings:Default", ConnectionString));
+
+    public void Dispose() => _factory.Dispose();
+
+    public MySqlConnection Db() => new(ConnectionString);
+
+    public T Scalar<T>(string sql, object? args = null)
+    {
+        using var db = Db();
+        return db.ExecuteScalar<T>(sql, args)!;
+    }
+
+    public int Exec(string sql, object? args = null)
+    {
+        using var db = Db();
+        return db.Execute(sql, args);
+    }
+
+    public async Task<(int Status, JsonNode? Body)> Send(HttpMethod method, string url, object? body = null)
+    {
+        using var request = new HttpRequestMessage(method, url) { Content = body == null ? null : JsonContent.Create(body) };
+        using var response = await Client.SendAsync(request);
+        var text = await response.Content.ReadAsStringAsync();
+        return ((int)response.StatusCode, text.Length == 0 ? null : JsonNode.Parse(text));
+    }
+
+    public Task<(int Status, JsonNode? Body)> Get(string url) => Send(HttpMethod.Get, url);
+    public Task<(int Status, JsonNode? Body)> Post(string url, object body) => Send(HttpMethod.Post, url, body);
+    public Task<(int Status, JsonNode? Body)> Put(string url, object body) => Send(HttpMethod.Put, url, body);
+    public Task<(int Status, JsonNode? Body)> Delete(string url) => Send(HttpMethod.Delete, url);
+
+    /// <summary>A code no other test uses, so tests do not depend on each other's rows.</summary>
+    public static string Unique(string prefix) => $"{prefix}{Guid.NewGuid():N}"[..Math.Min(prefix.Length + 12, 32)];
+
+    private static long _lastRef = DateTime.UtcNow.Ticks % 1_000_000_000;
+
+    /// <summary>A company or factory id no other test uses.</summary>
+    public static long UniqueRef() => Interlocked.Increment(ref _lastRef);
+}
+
+[CollectionDefinition("host")]
+public sealed class HostCollection : ICollectionFixture<HostFixture>;
