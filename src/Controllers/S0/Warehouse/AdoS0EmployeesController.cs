@@ -56,7 +56,7 @@ public class AdoS0EmployeesController : ControllerBase
     public async Task<IActionResult> CreateAsync([FromBody] AdoS0EmployeeUpsertDto dto)
     {
         if (await _rep.IsAnyAsync(x => x.FactoryRefId == dto.FactoryRefId && x.Employee == dto.Employee))
-            return AdoS0ApiErrors.Conflict("S01004", "员工编码已存在");
+            return AdoS0ApiErrors.Conflict("S04002", "员工编码已存在");
         var entity = MapToEntity(dto);
         entity.CreateTime = DateTime.Now;
         await _rep.AsInsertable(entity).ExecuteReturnEntityAsync();
@@ -69,7 +69,7 @@ public class AdoS0EmployeesController : ControllerBase
         var entity = await _rep.GetByIdAsync(id);
         if (entity == null) return NotFound();
         if (await _rep.IsAnyAsync(x => x.Id != id && x.FactoryRefId == dto.FactoryRefId && x.Employee == dto.Employee))
-            return AdoS0ApiErrors.Conflict("S01004", "员工编码已存在");
+            return AdoS0ApiErrors.Conflict("S04002", "员工编码已存在");
         entity.CompanyRefId = dto.CompanyRefId;
         entity.FactoryRefId = dto.FactoryRefId;
         entity.DomainCode = dto.DomainCode ?? string.Empty;

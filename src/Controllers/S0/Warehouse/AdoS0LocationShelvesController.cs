@@ -59,7 +59,7 @@ public class AdoS0LocationShelvesController : ControllerBase
 		var exists = await _rep.IsAnyAsync(x => x.FactoryRefId == dto.FactoryRefId
 			&& x.Location == dto.Location && x.InvShelf == dto.InvShelf);
 		if (exists)
-			return AdoS0ApiErrors.Conflict("S01004", "货架编码已存在");
+			return AdoS0ApiErrors.Conflict("S04005", "货架编码已存在");
 		var entity = new AdoS0LocationShelfMaster
 		{
 			CompanyRefId   = dto.CompanyRefId,
@@ -84,7 +84,7 @@ public class AdoS0LocationShelvesController : ControllerBase
 		var dup = await _rep.IsAnyAsync(x => x.Id != id && x.FactoryRefId == dto.FactoryRefId
 			&& x.Location == dto.Location && x.InvShelf == dto.InvShelf);
 		if (dup)
-			return AdoS0ApiErrors.Conflict("S01004", "货架编码已存在");
+			return AdoS0ApiErrors.Conflict("S04005", "货架编码已存在");
 		entity.CompanyRefId = dto.CompanyRefId;
 		entity.FactoryRefId = dto.FactoryRefId;
 		entity.DomainCode   = dto.DomainCode ?? string.Empty;

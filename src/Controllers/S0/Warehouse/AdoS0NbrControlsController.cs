@@ -45,7 +45,7 @@ public class AdoS0NbrControlsController : ControllerBase
 	{
 		var exists = await _rep.IsAnyAsync(x => x.FactoryRefId == dto.FactoryRefId && x.NbrType == dto.NbrType);
 		if (exists)
-			return AdoS0ApiErrors.Conflict("S01004", "单号类型编码已存在");
+			return AdoS0ApiErrors.Conflict("S04009", "单号类型编码已存在");
 		var entity = new AdoS0NbrControl
 		{
 			CompanyRefId  = dto.CompanyRefId,
@@ -78,7 +78,7 @@ public class AdoS0NbrControlsController : ControllerBase
 		if (entity == null) return NotFound();
 		var dup = await _rep.IsAnyAsync(x => x.Id != id && x.FactoryRefId == dto.FactoryRefId && x.NbrType == dto.NbrType);
 		if (dup)
-			return AdoS0ApiErrors.Conflict("S01004", "单号类型编码已存在");
+			return AdoS0ApiErrors.Conflict("S04009", "单号类型编码已存在");
 		entity.CompanyRefId  = dto.CompanyRefId;
 		entity.FactoryRefId  = dto.FactoryRefId;
 		entity.DomainCode    = dto.DomainCode ?? string.Empty;

@@ -67,7 +67,7 @@ public class AdoS0NbrTypesController : ControllerBase
     public async Task<IActionResult> CreateAsync([FromBody] AdoS0NbrTypeUpsertDto dto)
     {
         if (await _rep.IsAnyAsync(x => x.FactoryRefId == dto.FactoryRefId && x.NbrType == dto.NbrType))
-            return AdoS0ApiErrors.Conflict("S01004", "单号类型编码已存在");
+            return AdoS0ApiErrors.Conflict("S04008", "单号类型编码已存在");
 
         var entity = new AdoS0NbrTypeMaster
         {
@@ -92,7 +92,7 @@ public class AdoS0NbrTypesController : ControllerBase
         var entity = await _rep.GetByIdAsync(id);
         if (entity == null) return NotFound();
         if (await _rep.IsAnyAsync(x => x.Id != id && x.FactoryRefId == dto.FactoryRefId && x.NbrType == dto.NbrType))
-            return AdoS0ApiErrors.Conflict("S01004", "单号类型编码已存在");
+            return AdoS0ApiErrors.Conflict("S04008", "单号类型编码已存在");
 
         entity.CompanyRefId = dto.CompanyRefId;
         entity.FactoryRefId = dto.FactoryRefId;
