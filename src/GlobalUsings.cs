@@ -9,3 +9,4 @@ global using Furion.FriendlyException;
 global using Yitter.IdGenerator;
 global using Admin.NET.Plugin.DradaVo.Infrastructure;
 global using Admin.NET.Plugin.DradaVo.Entity.S0.Manufacturing;
+global using Admin.NET.Plugin.DradaVo.Dto.S0.Manufacturing;

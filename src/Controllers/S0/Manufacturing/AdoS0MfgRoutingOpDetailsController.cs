@@ -3,7 +3,6 @@ using Admin.NET.Plugin.DradaVo.Dto.S0.Manufacturing;
 using Admin.NET.Plugin.DradaVo.Dto.S0.Sales;
 using Admin.NET.Plugin.DradaVo.Entity.S0.Manufacturing;
 using Admin.NET.Plugin.DradaVo.Infrastructure;
-using Furion.DataValidation;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using SqlSugar;
