@@ -153,6 +153,7 @@ public interface ISugarQueryable<T, T2, T3, T4>
 {
     ISugarQueryable<T, T2, T3, T4> Where(Expression<Func<T, T2, T3, T4, bool>> predicate);
     ISugarQueryable<T, T2, T3, T4> WhereIF(bool condition, Expression<Func<T, T2, T3, T4, bool>> predicate);
+    ISugarQueryable<T, T2, T3, T4> OrderByDescending<TKey>(Expression<Func<T, T2, T3, T4, TKey>> key);
     ISugarQueryable<TResult> Select<TResult>(Expression<Func<T, T2, T3, T4, TResult>> selector);
 }
 
@@ -222,6 +223,9 @@ public sealed class SugarQueryable<T, T2, T3, T4> : ISugarQueryable<T, T2, T3, T
         new SugarQueryable<T, T2, T3, T4>(_client, _rows.Where(JoinLambda.OnRow<JoinRow<T, T2, T3, T4>, bool>(predicate)));
 
     public ISugarQueryable<T, T2, T3, T4> WhereIF(bool condition, Expression<Func<T, T2, T3, T4, bool>> predicate) => condition ? Where(predicate) : this;
+
+    public ISugarQueryable<T, T2, T3, T4> OrderByDescending<TKey>(Expression<Func<T, T2, T3, T4, TKey>> key) =>
+        new SugarQueryable<T, T2, T3, T4>(_client, _rows.OrderByDescending(JoinLambda.OnRow<JoinRow<T, T2, T3, T4>, TKey>(key)));
 
     public ISugarQueryable<TResult> Select<TResult>(Expression<Func<T, T2, T3, T4, TResult>> selector) =>
         new SugarQueryable<TResult>(_client, _rows.Select(JoinLambda.OnRow<JoinRow<T, T2, T3, T4>, TResult>(selector)), false);
