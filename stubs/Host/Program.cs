@@ -48,8 +48,7 @@ using (var connection = new MySqlConnection(connectionString))
         foreach (var name in asm.GetManifestResourceNames().Where(n => n.EndsWith(".sql")).Order())
         {
             using var reader = new StreamReader(asm.GetManifestResourceStream(name)!);
-            foreach (var statement in reader.ReadToEnd().Split("\n;\n").Where(s => !string.IsNullOrWhiteSpace(s)))
-                connection.Execute(statement);
+            connection.Execute(reader.ReadToEnd());
         }
 }
 
