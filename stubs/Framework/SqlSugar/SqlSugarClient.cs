@@ -75,9 +75,10 @@ public sealed class SqlSugarClient : ISqlSugarClient, IAdo, IAsyncDisposable, ID
     public IUpdateable<T> Updateable<T>(T entity) where T : class, new() => new Updateable<T>(this, entity);
     public IDeleteable<T> Deleteable<T>() where T : class, new() => new Deleteable<T>(this);
 
-    // Raw SQL: an anonymous object, or a list or array of SugarParameter.
+    // Raw SQL: an anonymous object, one SugarParameter, or a list or array of them.
     private static object? ToDapper(object? parameters)
     {
+        if (parameters is SugarParameter one) parameters = new[] { one };
         if (parameters is not IEnumerable<SugarParameter> list) return parameters;
         var dynamic = new DynamicParameters();
         foreach (var p in list) dynamic.Add(p.ParameterName.TrimStart('@', ':', '?'), p.Value);
