@@ -96,3 +96,124 @@ CREATE TABLE IF NOT EXISTS b_examine_result (
     sorderid BIGINT NOT NULL,
     create_time DATETIME NULL
 );
+
+-- WMS 出货计划（ShippingPlan / ShippingPlanDetail，[IgnoreTable]；RecID 由服务取 MAX+1）
+CREATE TABLE IF NOT EXISTS ShippingPlan (
+    RecID INT NOT NULL PRIMARY KEY,
+    Domain VARCHAR(64) NULL,
+    LotSerial VARCHAR(64) NULL,
+    Remark VARCHAR(512) NULL,
+    ShippingSite VARCHAR(128) NULL,
+    Status VARCHAR(32) NULL,
+    CreateUser VARCHAR(64) NULL,
+    UpdateUser VARCHAR(64) NULL,
+    CreateTime DATETIME NULL,
+    UpdateTime DATETIME NULL,
+    IsActive INT NULL,
+    IsConfirm INT NULL,
+    Priority INT NULL,
+    ShippingDate DATETIME NULL,
+    ShippingAddress VARCHAR(256) NULL,
+    Consignee VARCHAR(128) NULL,
+    Telephone VARCHAR(64) NULL
+);
+
+CREATE TABLE IF NOT EXISTS ShippingPlanDetail (
+    RecID INT NOT NULL PRIMARY KEY,
+    Domain VARCHAR(64) NULL,
+    plan_id INT NULL,
+    OrdNbr VARCHAR(64) NULL,
+    bill_no VARCHAR(64) NULL,
+    ItemNum VARCHAR(64) NULL,
+    ItemName VARCHAR(128) NULL,
+    Specification VARCHAR(256) NULL,
+    Qty DECIMAL(18,4) NULL,
+    Packaging VARCHAR(256) NULL,
+    Weight DECIMAL(18,4) NULL,
+    Volume DECIMAL(18,4) NULL,
+    OrdDate DATETIME NULL,
+    Country VARCHAR(64) NULL,
+    CustomNo VARCHAR(64) NULL,
+    CustomName VARCHAR(128) NULL,
+    seorder_id INT NULL,
+    sentry_id BIGINT NULL,
+    Remark VARCHAR(512) NULL,
+    Status VARCHAR(32) NULL,
+    CreateUser VARCHAR(64) NULL,
+    UpdateUser VARCHAR(64) NULL,
+    CreateTime DATETIME NULL,
+    UpdateTime DATETIME NULL,
+    IsActive INT NULL,
+    IsConfirm INT NULL
+);
+
+-- WMS 发货单（AsnShipperMaster / AsnShipperDetail，[IgnoreTable]）；CreateTime2 保留到微秒，
+-- 保存后按写入时间与用户取回新主表
+CREATE TABLE IF NOT EXISTS ASNBOLShipperMaster (
+    RecID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    Domain VARCHAR(64) NULL,
+    Id VARCHAR(64) NULL,
+    OrdNbr VARCHAR(64) NULL,
+    Department VARCHAR(64) NULL,
+    SoldTo VARCHAR(64) NULL,
+    ShipDate DATETIME NULL,
+    Status VARCHAR(32) NULL,
+    Remark VARCHAR(512) NULL,
+    ShType VARCHAR(16) NULL,
+    Typed VARCHAR(16) NULL,
+    IsActive INT NULL,
+    IsConfirm INT NULL,
+    Site VARCHAR(64) NULL,
+    Descr VARCHAR(256) NULL,
+    GrossWeight DECIMAL(18,4) NULL,
+    NetWeight DECIMAL(18,4) NULL,
+    Volume DECIMAL(18,4) NULL,
+    CreateUser VARCHAR(64) NULL,
+    UpdateUser VARCHAR(64) NULL,
+    CreateTime2 DATETIME(6) NULL,
+    UpdateTime DATETIME NULL
+);
+
+CREATE TABLE IF NOT EXISTS ASNBOLShipperDetail (
+    RecID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    Domain VARCHAR(64) NULL,
+    Id VARCHAR(64) NULL,
+    ASNBOLShipperRecID INT NULL,
+    Line INT NULL,
+    OrdNbr VARCHAR(64) NULL,
+    OrdLine INT NULL,
+    ContainerItem VARCHAR(64) NULL,
+    Descr VARCHAR(256) NULL,
+    UM VARCHAR(32) NULL,
+    Location VARCHAR(64) NULL,
+    LotSerial VARCHAR(64) NULL,
+    QtyToShip DECIMAL(18,4) NULL,
+    PickingQty DECIMAL(18,4) NULL,
+    RealQty DECIMAL(18,4) NULL,
+    Status VARCHAR(32) NULL,
+    Remark VARCHAR(512) NULL,
+    ShType VARCHAR(16) NULL,
+    Typed VARCHAR(16) NULL,
+    IsActive INT NULL,
+    IsConfirm INT NULL,
+    ShipDate DATETIME NULL,
+    Site VARCHAR(64) NULL,
+    CreateUser VARCHAR(64) NULL,
+    UpdateUser VARCHAR(64) NULL,
+    CreateTime2 DATETIME(6) NULL,
+    UpdateTime DATETIME NULL
+);
+
+-- ERP 销售单与部门主档（发货单下拉与列表）
+CREATE TABLE IF NOT EXISTS SalesOrdMaster (
+    SalesOrd VARCHAR(64) NOT NULL PRIMARY KEY,
+    SoldTo VARCHAR(64) NULL,
+    IsActive INT NOT NULL DEFAULT 1
+);
+
+CREATE TABLE IF NOT EXISTS DepartmentMaster (
+    Domain VARCHAR(64) NOT NULL DEFAULT '',
+    Department VARCHAR(64) NOT NULL,
+    Descr VARCHAR(128) NULL,
+    PRIMARY KEY (Domain, Department)
+);
