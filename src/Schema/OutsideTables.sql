@@ -23,7 +23,10 @@ CREATE TABLE IF NOT EXISTS crm_seorder (
     update_by_name VARCHAR(64) NULL,
     update_time DATETIME NULL,
     tenant_id BIGINT NULL,
-    factory_id BIGINT NULL
+    factory_id BIGINT NULL,
+    emp_no VARCHAR(64) NULL,
+    emp_name VARCHAR(64) NULL,
+    auditor VARCHAR(64) NULL
 );
 
 CREATE TABLE IF NOT EXISTS crm_seorderentry (
@@ -45,7 +48,13 @@ CREATE TABLE IF NOT EXISTS crm_seorderentry (
     IsDeleted INT NOT NULL DEFAULT 0,
     create_time DATETIME NULL,
     update_time DATETIME NULL,
-    progress INT NULL
+    progress INT NULL,
+    rstate INT NULL,
+    custom_order_bill_no VARCHAR(64) NULL,
+    custom_order_itemno VARCHAR(64) NULL,
+    bom_number VARCHAR(64) NULL,
+    planner_name VARCHAR(64) NULL,
+    create_by_name VARCHAR(64) NULL
 );
 
 CREATE TABLE IF NOT EXISTS crm_seorder_change (
@@ -216,4 +225,206 @@ CREATE TABLE IF NOT EXISTS DepartmentMaster (
     Department VARCHAR(64) NOT NULL,
     Descr VARCHAR(128) NULL,
     PRIMARY KEY (Domain, Department)
+);
+
+-- MES 工单、排程、转仓、报工、检验、入库；SRM 请购、采购、交货；齐套与年度需求（订单交付价值流）
+CREATE TABLE IF NOT EXISTS mes_morder (
+    id BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    morder_no VARCHAR(64) NOT NULL,
+    product_code VARCHAR(64) NULL,
+    make_qty DECIMAL(18,4) NULL,
+    use_qty DECIMAL(18,4) NULL,
+    mo_qty DECIMAL(18,4) NULL
+);
+
+CREATE TABLE IF NOT EXISTS mes_moentry (
+    id BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    soentry_id BIGINT NULL,
+    moentry_mono VARCHAR(64) NULL
+);
+
+CREATE TABLE IF NOT EXISTS PeriodSequenceDet (
+    RecID BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    WorkOrds VARCHAR(64) NULL,
+    WorkDate DATETIME NULL,
+    Line VARCHAR(64) NULL,
+    Op VARCHAR(64) NULL,
+    WorkQty DECIMAL(18,4) NULL,
+    CompQty DECIMAL(18,4) NULL,
+    ItemNum VARCHAR(64) NULL,
+    Descr VARCHAR(256) NULL,
+    Descr1 VARCHAR(256) NULL,
+    CreateTime DATETIME NULL
+);
+
+CREATE TABLE IF NOT EXISTS NbrMaster (
+    Nbr VARCHAR(64) NOT NULL PRIMARY KEY,
+    WorkOrd VARCHAR(64) NULL,
+    type VARCHAR(16) NULL
+);
+
+CREATE TABLE IF NOT EXISTS NbrDetail (
+    RecID BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    Nbr VARCHAR(64) NOT NULL,
+    Line INT NULL,
+    WorkOrd VARCHAR(64) NULL,
+    type VARCHAR(16) NULL,
+    ItemNum VARCHAR(64) NULL,
+    Descr VARCHAR(256) NULL,
+    Descr1 VARCHAR(256) NULL,
+    LocationFrom VARCHAR(64) NULL,
+    LocationTo VARCHAR(64) NULL,
+    CurrQtyOpened DECIMAL(18,4) NULL,
+    QtyOrd DECIMAL(18,4) NULL,
+    QtyFrom DECIMAL(18,4) NULL,
+    QtyRec DECIMAL(18,4) NULL,
+    unit VARCHAR(32) NULL,
+    UpdateTime DATETIME NULL
+);
+
+CREATE TABLE IF NOT EXISTS srm_pr_main (
+    id BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    pr_mono VARCHAR(64) NULL,
+    state INT NULL,
+    pr_billno VARCHAR(64) NULL,
+    number VARCHAR(64) NULL,
+    icitem_name VARCHAR(128) NULL,
+    model VARCHAR(128) NULL,
+    pr_purchasenumber VARCHAR(64) NULL,
+    pr_purchasename VARCHAR(128) NULL,
+    pr_aqty DECIMAL(18,4) NULL,
+    pr_ssend_date DATETIME NULL,
+    pr_sarrive_date DATETIME NULL,
+    pr_unit VARCHAR(32) NULL,
+    pr_purchaser VARCHAR(64) NULL,
+    create_time DATETIME NULL
+);
+
+CREATE TABLE IF NOT EXISTS srm_po_main (
+    id BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    pr_mono VARCHAR(64) NULL,
+    po_billno VARCHAR(64) NULL,
+    supplier_no VARCHAR(64) NULL,
+    supplier_name VARCHAR(128) NULL,
+    po_total DECIMAL(18,4) NULL,
+    po_purchaser VARCHAR(64) NULL,
+    state VARCHAR(32) NULL,
+    po_ssend_date DATETIME NULL,
+    create_time DATETIME NULL
+);
+
+CREATE TABLE IF NOT EXISTS srm_delivery_det (
+    id BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    mono VARCHAR(64) NULL,
+    ponumber VARCHAR(64) NULL,
+    dsnum VARCHAR(64) NULL,
+    itemnum VARCHAR(64) NULL,
+    Descr VARCHAR(256) NULL,
+    suppliercode VARCHAR(64) NULL,
+    supplier VARCHAR(128) NULL,
+    requestdate DATETIME NULL,
+    needdate DATETIME NULL,
+    schedqty DECIMAL(18,4) NULL,
+    sentqty DECIMAL(18,4) NULL,
+    restqty DECIMAL(18,4) NULL
+);
+
+CREATE TABLE IF NOT EXISTS YearDemandManagement (
+    id BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    ProdLine VARCHAR(64) NULL,
+    ProdRange VARCHAR(64) NULL,
+    SAPItemNumber VARCHAR(64) NULL
+);
+
+CREATE TABLE IF NOT EXISTS b_kitting_detail (
+    id BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    mono VARCHAR(64) NULL,
+    num VARCHAR(32) NULL,
+    item_number VARCHAR(64) NULL,
+    item_name VARCHAR(128) NULL,
+    model VARCHAR(128) NULL,
+    unit VARCHAR(32) NULL,
+    bom_number VARCHAR(64) NULL,
+    kitting_time VARCHAR(32) NULL,
+    erp_cls_name VARCHAR(64) NULL,
+    backflush VARCHAR(16) NULL,
+    qty DECIMAL(18,4) NULL,
+    scrap DECIMAL(18,4) NULL,
+    wastage DECIMAL(18,4) NULL,
+    needCount DECIMAL(18,4) NULL,
+    self_lack_qty DECIMAL(18,4) NULL,
+    sqty DECIMAL(18,4) NULL,
+    use_qty DECIMAL(18,4) NULL,
+    lack_qty DECIMAL(18,4) NULL,
+    mo_qty DECIMAL(18,4) NULL,
+    make_qty DECIMAL(18,4) NULL,
+    purchase_qty DECIMAL(18,4) NULL,
+    purchase_occupy_qty DECIMAL(18,4) NULL,
+    subcontracting_qty DECIMAL(18,4) NULL,
+    satisfy_time VARCHAR(32) NULL,
+    type VARCHAR(32) NULL,
+    haveicsubs VARCHAR(16) NULL,
+    substitute_code VARCHAR(64) NULL
+);
+
+CREATE TABLE IF NOT EXISTS mes_production_report (
+    id BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    WorkOrd VARCHAR(64) NULL,
+    ItemNum VARCHAR(64) NULL,
+    Descr VARCHAR(256) NULL,
+    Descr1 VARCHAR(256) NULL,
+    Um VARCHAR(32) NULL,
+    QtyCompleted DECIMAL(18,4) NULL,
+    QtyReject DECIMAL(18,4) NULL,
+    QtyScrapped DECIMAL(18,4) NULL,
+    ProdDate DATETIME NULL,
+    Op VARCHAR(64) NULL,
+    Name VARCHAR(64) NULL
+);
+
+CREATE TABLE IF NOT EXISTS mes_iqc_bill (
+    id BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    mono VARCHAR(64) NULL,
+    po_bill VARCHAR(64) NULL,
+    po_billline VARCHAR(32) NULL,
+    FBILLNO VARCHAR(64) NULL,
+    FMATERIALCFG VARCHAR(64) NULL,
+    wlmc VARCHAR(128) NULL,
+    ggxh VARCHAR(128) NULL,
+    FRINSQTY DECIMAL(18,4) NULL,
+    FAPPLYTIME DATETIME NULL,
+    FINSPESTARTDATE DATETIME NULL,
+    FINSPECTSTATUS VARCHAR(32) NULL
+);
+
+CREATE TABLE IF NOT EXISTS mes_fqc_bill (
+    id BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    WorkOrd VARCHAR(64) NULL,
+    sczld VARCHAR(64) NULL,
+    FBILLNO VARCHAR(64) NULL,
+    FMATERIALCFG VARCHAR(64) NULL,
+    wlmc VARCHAR(128) NULL,
+    ggxh VARCHAR(128) NULL,
+    scph VARCHAR(64) NULL,
+    FRINSQTY DECIMAL(18,4) NULL,
+    FINSPEENDDATE DATETIME NULL
+);
+
+CREATE TABLE IF NOT EXISTS mes_production_receipt (
+    id BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    Status VARCHAR(32) NULL,
+    WorkOrd VARCHAR(64) NULL,
+    itemnum VARCHAR(64) NULL,
+    descr VARCHAR(256) NULL,
+    UM VARCHAR(32) NULL,
+    QtyOrded DECIMAL(18,4) NULL,
+    CompQty DECIMAL(18,4) NULL,
+    inspection_number DECIMAL(18,4) NULL,
+    qualified_number DECIMAL(18,4) NULL,
+    QtyChangeAdvance DECIMAL(18,4) NULL,
+    moentry_prdname VARCHAR(128) NULL,
+    moentry_wrkcname VARCHAR(128) NULL,
+    OrdDate DATETIME NULL,
+    DueDate DATETIME NULL,
+    CreateTime DATETIME NULL
 );
