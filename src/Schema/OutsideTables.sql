@@ -428,3 +428,73 @@ CREATE TABLE IF NOT EXISTS mes_production_receipt (
     DueDate DATETIME NULL,
     CreateTime DATETIME NULL
 );
+
+-- S9 指标与 S8 告警（看板）
+CREATE TABLE IF NOT EXISTS ado_s9_kpi_value_l1_day (
+    id BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    tenant_id BIGINT NOT NULL,
+    factory_id BIGINT NOT NULL,
+    module_code VARCHAR(32) NULL,
+    metric_code VARCHAR(64) NULL,
+    metric_value DECIMAL(18,4) NULL,
+    target_value DECIMAL(18,4) NULL,
+    status_color VARCHAR(16) NULL,
+    trend_flag VARCHAR(16) NULL,
+    is_deleted INT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS ado_s9_kpi_value_l2_day (
+    id BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    tenant_id BIGINT NOT NULL,
+    factory_id BIGINT NOT NULL,
+    module_code VARCHAR(32) NULL,
+    metric_code VARCHAR(64) NULL,
+    metric_value DECIMAL(18,4) NULL,
+    target_value DECIMAL(18,4) NULL,
+    status_color VARCHAR(16) NULL,
+    trend_flag VARCHAR(16) NULL,
+    is_deleted INT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS ado_s9_kpi_value_l3_day (
+    id BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    tenant_id BIGINT NOT NULL,
+    factory_id BIGINT NOT NULL,
+    module_code VARCHAR(32) NULL,
+    metric_code VARCHAR(64) NULL,
+    metric_value DECIMAL(18,4) NULL,
+    target_value DECIMAL(18,4) NULL,
+    status_color VARCHAR(16) NULL,
+    trend_flag VARCHAR(16) NULL,
+    is_deleted INT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS ado_s8_alert_record (
+    id BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    tenant_id BIGINT NOT NULL,
+    factory_id BIGINT NOT NULL,
+    module_code VARCHAR(32) NULL,
+    metric_code VARCHAR(64) NULL,
+    alert_time DATETIME NULL,
+    message VARCHAR(512) NULL,
+    level_code VARCHAR(16) NULL,
+    is_deleted INT NOT NULL DEFAULT 0
+);
+
+-- 智能运维筛选项（AdoOrder / AdoWorkOrder / AdoPlan，[IgnoreTable]）
+CREATE TABLE IF NOT EXISTS ado_order (
+    Id BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    Product VARCHAR(200) NULL,
+    OrderNo VARCHAR(100) NULL
+);
+
+CREATE TABLE IF NOT EXISTS ado_work_order (
+    Id BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    Product VARCHAR(200) NULL,
+    WorkCenter VARCHAR(100) NULL
+);
+
+CREATE TABLE IF NOT EXISTS ado_plan (
+    Id BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    ProductName VARCHAR(200) NULL
+);

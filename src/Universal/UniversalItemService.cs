@@ -1,3 +1,4 @@
+using Admin.NET.Plugin.DradaVo.Entity.S0.Sales;
 using Microsoft.AspNetCore.Authorization;
 
 namespace Admin.NET.Plugin.DradaVo.Universal;
@@ -11,9 +12,9 @@ namespace Admin.NET.Plugin.DradaVo.Universal;
 [NonUnify]
 public class UniversalItemService : IDynamicApiController, ITransient
 {
-    private readonly SqlSugarRepository<ItemMaster> _itemRep;
+    private readonly SqlSugarRepository<AdoS0ItemMaster> _itemRep;
 
-    public UniversalItemService(SqlSugarRepository<ItemMaster> itemRep)
+    public UniversalItemService(SqlSugarRepository<AdoS0ItemMaster> itemRep)
     {
         _itemRep = itemRep;
     }
@@ -46,7 +47,7 @@ public class UniversalItemService : IDynamicApiController, ITransient
         // RecId is returned as a string.
         var result = await query.Select(u => new UniversalItemOutput
         {
-            RecId = u.RecID.ToString(),
+            RecId = u.Id.ToString(),
             ItemNum = u.ItemNum,
             Descr = u.Descr,
             Descr1 = u.Descr1,
