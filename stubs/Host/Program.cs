@@ -8,8 +8,6 @@ using Dapper;
 using DradaVo.Host;
 using Furion;
 using Furion.DependencyInjection;
-using Furion.DynamicApiController;
-using Microsoft.AspNetCore.Mvc;
 using MySqlConnector;
 using SqlSugar;
 

@@ -54,6 +54,22 @@ public sealed class HostFixture : IDisposable
     }
 
     public Task<(int Status, JsonNode? Body)> Get(string url) => Send(HttpMethod.Get, url);
+
+    /// <summary>The body of a call that must succeed.</summary>
+    public static async Task<JsonNode> Ok(Task<(int Status, JsonNode? Body)> call)
+    {
+        var (status, body) = await call;
+        Assert.True(status == 200, body?.ToJsonString());
+        return body!;
+    }
+
+    /// <summary>The message of a call that the service must refuse with 400.</summary>
+    public static async Task<string> Refused(Task<(int Status, JsonNode? Body)> call)
+    {
+        var (status, body) = await call;
+        Assert.Equal(400, status);
+        return (string)body!["message"]!;
+    }
     public Task<(int Status, JsonNode? Body)> Post(string url, object body) => Send(HttpMethod.Post, url, body);
     public Task<(int Status, JsonNode? Body)> Put(string url, object body) => Send(HttpMethod.Put, url, body);
     public Task<(int Status, JsonNode? Body)> Delete(string url) => Send(HttpMethod.Delete, url);

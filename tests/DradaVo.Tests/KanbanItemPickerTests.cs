@@ -7,12 +7,7 @@ public class KanbanItemPickerTests(HostFixture host)
 {
     private const string Kanban = "/api/DradavoKanban";
 
-    private async Task<JsonNode> Ok(string url)
-    {
-        var (status, body) = await host.Get(url);
-        Assert.True(status == 200, body?.ToJsonString());
-        return body!;
-    }
+    private Task<JsonNode> Ok(string url) => HostFixture.Ok(host.Get(url));
 
     [Fact]
     public async Task Home_l1_lists_the_tenant_and_factory_kpis_by_module()

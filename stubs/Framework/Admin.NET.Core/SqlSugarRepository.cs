@@ -12,18 +12,15 @@ public class SqlSugarRepository<T> where T : class, new()
 
     public ISugarQueryable<T> AsQueryable() => Context.Queryable<T>();
     public IInsertable<T> AsInsertable(T entity) => Context.Insertable(entity);
-    public IInsertable<T> AsInsertable(List<T> entities) => Context.Insertable(entities);
     public IUpdateable<T> AsUpdateable(T entity) => Context.Updateable(entity);
     public IDeleteable<T> AsDeleteable() => Context.Deleteable<T>();
 
     public Task<T> GetByIdAsync(object id) => AsQueryable().FirstAsync(KeyEquals(id));
     public Task<T> GetFirstAsync(Expression<Func<T, bool>> predicate) => AsQueryable().FirstAsync(predicate);
-    public Task<List<T>> GetListAsync() => AsQueryable().ToListAsync();
     public Task<List<T>> GetListAsync(Expression<Func<T, bool>> predicate) => AsQueryable().Where(predicate).ToListAsync();
     public Task<bool> IsAnyAsync(Expression<Func<T, bool>> predicate) => AsQueryable().Where(predicate).AnyAsync();
 
     public async Task<bool> InsertAsync(T entity) => await AsInsertable(entity).ExecuteCommandAsync() > 0;
-    public async Task<bool> InsertRangeAsync(List<T> entities) => await AsInsertable(entities).ExecuteCommandAsync() > 0;
     public async Task<bool> UpdateAsync(T entity) => await AsUpdateable(entity).ExecuteCommandAsync() > 0;
     public async Task<bool> DeleteAsync(T entity) => await AsDeleteable().Where(entity).ExecuteCommandAsync() > 0;
     public async Task<bool> DeleteAsync(Expression<Func<T, bool>> predicate) => await AsDeleteable().Where(predicate).ExecuteCommandAsync() > 0;
@@ -42,26 +39,15 @@ public class SqlSugarRepository<T> where T : class, new()
 
 public class SqlSugarPagedList<T>
 {
-    public int Page { get; set; }
-    public int PageSize { get; set; }
     public int Total { get; set; }
-    public int TotalPages { get; set; }
     public List<T> Items { get; set; } = [];
-    public bool HasPrevPage { get; set; }
-    public bool HasNextPage { get; set; }
 }
 
 public static class SqlSugarPagedExtensions
 {
-    public static async Task<SqlSugarPagedList<T>> ToPagedListAsync<T>(this ISugarQueryable<T> query, int page, int pageSize)
+    public static async Task<SqlSugarPagedList<T>> ToPagedListAsync<T>(this ISugarQueryable<T> query, int page, int pageSize) => new()
     {
-        var total = await query.CountAsync();
-        var items = await query.Skip((page - 1) * pageSize).Take(pageSize).ToListAsync();
-        var pages = pageSize > 0 ? (total + pageSize - 1) / pageSize : 0;
-        return new SqlSugarPagedList<T>
-        {
-            Page = page, PageSize = pageSize, Total = total, TotalPages = pages, Items = items,
-            HasPrevPage = page > 1, HasNextPage = page < pages,
-        };
-    }
+        Total = await query.CountAsync(),
+        Items = await query.Skip((page - 1) * pageSize).Take(pageSize).ToListAsync(),
+    };
 }

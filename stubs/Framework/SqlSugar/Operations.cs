@@ -11,7 +11,6 @@ public interface IInsertable<T>
     int ExecuteCommand();
     Task<int> ExecuteCommandAsync();
     Task<T> ExecuteReturnEntityAsync();
-    Task<int> ExecuteReturnIdentityAsync();
 }
 
 public interface IUpdateable<T>
@@ -46,12 +45,6 @@ internal sealed class Insertable<T>(SqlSugarClient client, List<T> entities) : I
     {
         await ExecuteCommandAsync();
         return entities[0];
-    }
-
-    public async Task<int> ExecuteReturnIdentityAsync()
-    {
-        await ExecuteCommandAsync();
-        return Convert.ToInt32(Map.Key!.Property.GetValue(entities[0]));
     }
 
     // An identity key is read back into the entity, as SqlSugar does when it returns the entity.

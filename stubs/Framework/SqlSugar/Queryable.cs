@@ -13,18 +13,14 @@ public interface ISugarQueryable<T>
     ISugarQueryable<T> WhereIF(bool condition, Expression<Func<T, bool>> predicate);
     ISugarQueryable<T> OrderBy<TKey>(Expression<Func<T, TKey>> key, OrderByType type = OrderByType.Asc);
     ISugarQueryable<T> OrderByDescending<TKey>(Expression<Func<T, TKey>> key);
-    ISugarQueryable<T> ThenBy<TKey>(Expression<Func<T, TKey>> key);
     ISugarQueryable<TResult> Select<TResult>(Expression<Func<T, TResult>> selector);
     ISugarQueryable<T> Distinct();
     ISugarQueryable<T> Skip(int count);
     ISugarQueryable<T> Take(int count);
     ISugarQueryable<T, T2> LeftJoin<T2>(Expression<Func<T, T2, bool>> on) where T2 : class, new();
-    int Count();
     Task<int> CountAsync();
-    bool Any();
     bool Any(Expression<Func<T, bool>> predicate);
     Task<bool> AnyAsync();
-    T First();
     T First(Expression<Func<T, bool>> predicate);
     Task<T> FirstAsync();
     Task<T> FirstAsync(Expression<Func<T, bool>> predicate);
@@ -64,7 +60,6 @@ public sealed class SugarQueryable<T> : ISugarQueryable<T>
     }
 
     public ISugarQueryable<T> OrderByDescending<TKey>(Expression<Func<T, TKey>> key) => OrderBy(key, OrderByType.Desc);
-    public ISugarQueryable<T> ThenBy<TKey>(Expression<Func<T, TKey>> key) => OrderBy(key);
 
     public ISugarQueryable<TResult> Select<TResult>(Expression<Func<T, TResult>> selector) =>
         new SugarQueryable<TResult>(Client, _query.Select(selector), false);
@@ -80,12 +75,9 @@ public sealed class SugarQueryable<T> : ISugarQueryable<T>
             _query.LeftJoin(inner, on, (a, b) => new JoinRow<T, T2, object, object> { A = a, B = b }));
     }
 
-    public int Count() => Client.Run(_ => _query.Count());
     public Task<int> CountAsync() => Client.RunAsync(_ => _query.CountAsync());
-    public bool Any() => Client.Run(_ => _query.Any());
     public bool Any(Expression<Func<T, bool>> predicate) => Client.Run(_ => _query.Any(predicate));
     public Task<bool> AnyAsync() => Client.RunAsync(_ => _query.AnyAsync());
-    public T First() => Client.Run(_ => _query.FirstOrDefault())!;
     public T First(Expression<Func<T, bool>> predicate) => Client.Run(_ => _query.FirstOrDefault(predicate))!;
     public Task<T> FirstAsync() => Client.RunAsync(async _ => (await _query.FirstOrDefaultAsync())!);
     public Task<T> FirstAsync(Expression<Func<T, bool>> predicate) => Client.RunAsync(async _ => (await _query.FirstOrDefaultAsync(predicate))!);

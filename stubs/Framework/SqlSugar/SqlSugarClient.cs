@@ -30,7 +30,6 @@ public interface IAdo
     Task<int> GetIntAsync(string sql, object? parameters = null);
     Task<string> GetStringAsync(string sql, object? parameters = null);
     Task<int> ExecuteCommandAsync(string sql, object? parameters = null);
-    int ExecuteCommand(string sql, object? parameters = null);
     Task BeginTranAsync();
     Task CommitTranAsync();
     Task RollbackTranAsync();
@@ -101,9 +100,6 @@ public sealed class SqlSugarClient : ISqlSugarClient, IAdo, IAsyncDisposable, ID
 
     public Task<int> ExecuteCommandAsync(string sql, object? parameters = null) =>
         RunAsync(async dc => await (await OpenAsync(dc)).ExecuteAsync(Command(dc, sql, parameters)));
-
-    public int ExecuteCommand(string sql, object? parameters = null) =>
-        Run(dc => ((DbConnection)dc.OpenDbConnection()).Execute(Command(dc, sql, parameters)));
 
     public Task BeginTranAsync() => RunAsync(async dc => await dc.BeginTransactionAsync());
     public Task CommitTranAsync() => RunAsync(async dc => { await dc.CommitTransactionAsync(); return 0; });
