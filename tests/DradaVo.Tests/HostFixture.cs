@@ -74,6 +74,15 @@ public sealed class HostFixture : IDisposable
     public Task<(int Status, JsonNode? Body)> Put(string url, object body) => Send(HttpMethod.Put, url, body);
     public Task<(int Status, JsonNode? Body)> Delete(string url) => Send(HttpMethod.Delete, url);
 
+    /// <summary>An upsert body in company 1 of the factory and domain, with the given fields; the
+    /// domain's field is named as the page's DTO names it.</summary>
+    public static Dictionary<string, object?> Body(string domainField, long factory, string domain, params (string, object?)[] fields)
+    {
+        var body = new Dictionary<string, object?> { ["companyRefId"] = 1, ["factoryRefId"] = factory, [domainField] = domain };
+        foreach (var (k, v) in fields) body[k] = v;
+        return body;
+    }
+
     /// <summary>A code no other test uses, so tests do not depend on each other's rows.</summary>
     public static string Unique(string prefix) => $"{prefix}{Guid.NewGuid():N}"[..Math.Min(prefix.Length + 12, 32)];
 

@@ -7,12 +7,8 @@ public class ManufacturingPart1Tests(HostFixture host)
 {
     private const string Root = "/api/s0/manufacturing";
 
-    private static Dictionary<string, object?> Body(long factory, string domain, params (string, object?)[] fields)
-    {
-        var body = new Dictionary<string, object?> { ["companyRefId"] = 1, ["factoryRefId"] = factory, ["domain"] = domain };
-        foreach (var (k, v) in fields) body[k] = v;
-        return body;
-    }
+    private static Dictionary<string, object?> Body(long factory, string domain, params (string, object?)[] fields) =>
+        HostFixture.Body("domain", factory, domain, fields);
 
     private static readonly (string, object?)[] Routing = [("routeName", "总装路线"), ("materialCode", "FG-1"), ("operationCode", "OP10")];
 

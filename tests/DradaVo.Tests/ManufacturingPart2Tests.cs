@@ -5,12 +5,8 @@ public class ManufacturingPart2Tests(HostFixture host)
 {
     private const string Root = "/api/s0/manufacturing";
 
-    private static Dictionary<string, object?> Body(long factory, string domain, params (string, object?)[] fields)
-    {
-        var body = new Dictionary<string, object?> { ["companyRefId"] = 1, ["factoryRefId"] = factory, ["domain"] = domain };
-        foreach (var (k, v) in fields) body[k] = v;
-        return body;
-    }
+    private static Dictionary<string, object?> Body(long factory, string domain, params (string, object?)[] fields) =>
+        HostFixture.Body("domain", factory, domain, fields);
 
     // path, code field, items key, a field the update changes, toggles
     public static TheoryData<string, string, string, string, bool> Pages => new()

@@ -5,12 +5,8 @@ namespace DradaVo.Tests;
 [Collection("host")]
 public class SalesSupplyTests(HostFixture host)
 {
-    private static Dictionary<string, object?> Body(long factory, string domain, params (string, object?)[] fields)
-    {
-        var body = new Dictionary<string, object?> { ["companyRefId"] = 1, ["factoryRefId"] = factory, ["domainCode"] = domain };
-        foreach (var (k, v) in fields) body[k] = v;
-        return body;
-    }
+    private static Dictionary<string, object?> Body(long factory, string domain, params (string, object?)[] fields) =>
+        HostFixture.Body("domainCode", factory, domain, fields);
 
     // path, code field, the list's items key, a field the update changes
     public static TheoryData<string, string, string, string> Pages => new()

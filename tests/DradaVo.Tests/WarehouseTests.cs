@@ -3,12 +3,8 @@ namespace DradaVo.Tests;
 [Collection("host")]
 public class WarehouseTests(HostFixture host)
 {
-    private static Dictionary<string, object?> Body(long factory, string domain, string codeField, string code, params (string, object?)[] extra)
-    {
-        var body = new Dictionary<string, object?> { ["companyRefId"] = 1, ["factoryRefId"] = factory, ["domainCode"] = domain, [codeField] = code };
-        foreach (var (k, v) in extra) body[k] = v;
-        return body;
-    }
+    private static Dictionary<string, object?> Body(long factory, string domain, string codeField, string code, params (string, object?)[] extra) =>
+        HostFixture.Body("domainCode", factory, domain, [(codeField, code), .. extra]);
 
     // path, the field the keyword filter finds, a field the update changes, a field the page requires beside the code
     public static TheoryData<string, string, string, string?> Jobs => new()

@@ -27,7 +27,6 @@ public interface ISugarQueryable<T>
     List<T> ToList();
     Task<List<T>> ToListAsync();
     IQueryable<T> AsLinq();
-    SqlSugarClient Client { get; }
 }
 
 public sealed class SugarQueryable<T> : ISugarQueryable<T>
@@ -42,7 +41,7 @@ public sealed class SugarQueryable<T> : ISugarQueryable<T>
         _ordered = ordered;
     }
 
-    public SqlSugarClient Client { get; }
+    private SqlSugarClient Client { get; }
     public IQueryable<T> AsLinq() => _query;
 
     private SugarQueryable<T> With(IQueryable<T> query, bool? ordered = null) => new(Client, query, ordered ?? _ordered);
