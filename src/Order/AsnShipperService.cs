@@ -151,6 +151,7 @@ LEFT JOIN DepartmentMaster b
                 OrdNbr = input.OrdNbr,
                 SoldTo = input.SoldTo,
                 Department = input.Department,
+                Domain = "",
                 ShipDate = !string.IsNullOrWhiteSpace(input.ShipDate)
                     ? DateTime.Parse(input.ShipDate)
                     : null,

@@ -414,6 +414,7 @@ ORDER BY entry_seq",
         entity.SeOrderId = id;
         entity.IsDeleted = 0;
         entity.CreateTime = DateTime.Now;
+        entity.UpdateTime = entity.CreateTime;
         await _seOrderChangeRep.InsertAsync(entity);
         return new { entity.Id, Message = "变更申请已保存" };
     }

@@ -30,8 +30,8 @@ public class SeOrderTests(HostFixture host)
         host.Exec("UPDATE crm_seorderentry SET progress = 2 WHERE seorder_id = @second", new { second });
         var bill = host.Scalar<string>("SELECT bill_no FROM crm_seorder WHERE Id = @second", new { second });
         await host.Post($"{Url}/{second}/change", new { billNo = bill, changeReason = "客户要求", changeType = "数量", changeContent = "数量改为3" });
-        host.Exec("INSERT INTO crm_seorder_change (Id, seorder_id, bill_no, change_content, IsDeleted, update_time) VALUES (@id, @second, @bill, '交期提前', 0, NOW())",
-            new { id = second + 1, second, bill });
+        host.Exec("UPDATE crm_seorder_change SET update_time = update_time - INTERVAL 5 SECOND WHERE bill_no = @bill", new { bill });
+        await host.Post($"{Url}/{second}/change", new { billNo = bill, changeReason = "客户要求", changeType = "交期", changeContent = "交期提前" });
 
         var (_, list) = await host.Get($"{Url}/list?customNo={cust}&page=1&pageSize=1");
         Assert.Equal(2, (int)list!["total"]!);

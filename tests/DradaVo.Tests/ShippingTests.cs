@@ -68,8 +68,8 @@ public class ShippingTests(HostFixture host)
     [Fact]
     public async Task Asn_shippers_save_list_detail_and_delete()
     {
-        var (domain, dept, ord) = ("8010", HostFixture.Unique("D"), HostFixture.Unique("SO"));
-        host.Exec("INSERT INTO DepartmentMaster (Domain, Department, Descr) VALUES (@domain, @dept, '销售一部')", new { domain, dept });
+        var (dept, ord) = (HostFixture.Unique("D"), HostFixture.Unique("SO"));
+        host.Exec("INSERT INTO DepartmentMaster (Domain, Department, Descr) VALUES ('', @dept, '销售一部')", new { dept });
         var saved = await HostFixture.Ok(host.Post($"{Asn}/save", new { ordNbr = ord, id = "SH-1", department = dept, shipDate = "2026-05-02", details = new[] { Line("M1", 3), Line("M2", 4) } }));
         var id = (int)saved["recID"]!;
         var detail = await HostFixture.Ok(host.Get($"{Asn}/{id}"));
@@ -81,8 +81,6 @@ public class ShippingTests(HostFixture host)
         var edited = await HostFixture.Ok(host.Get($"{Asn}/{id}"));
         Assert.Equal([("M1", 5m), ("M3", 1m)], edited["details"]!.AsArray().Select(l => ((string)l!["containerItem"]!, (decimal)l["qtyToShip"]!)));
 
-        // The list joins departments by domain, which the save leaves to the warehouse system.
-        host.Exec("UPDATE ASNBOLShipperMaster SET Domain = @domain WHERE RecID = @id", new { domain, id });
         var list = await HostFixture.Ok(host.Get($"{Asn}/list?ordNbr={ord}&department=销售一&shipDateFrom=2026-05-01"));
         var row = list["items"]!.AsArray().Single()!;
         Assert.Equal((id, "SH-1", $"{dept} 销售一部", "改"), ((int)row["id"]!, (string)row["id1"]!, (string)row["departmentName"]!, (string)row["remark"]!));
