@@ -15,7 +15,6 @@ namespace Admin.NET.Plugin.DradaVo.Order;
 /// </summary>
 [ApiDescriptionSettings(Order = 280, Description = "订单发货")]
 [Route("api/Order")]
-[AllowAnonymous]
 [NonUnify]
 public class AsnShipperService : IDynamicApiController, ITransient
 {

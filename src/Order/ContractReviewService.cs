@@ -11,7 +11,6 @@ using SqlSugar;
 namespace Admin.NET.Plugin.DradaVo.Order;
 [ApiDescriptionSettings(Order = 250, Description = "合同评审")]
 [Route("api/Order")]
-[AllowAnonymous]
 [NonUnify]
 public class ContractReviewService : IDynamicApiController, ITransient, IPrivateDependency
 {

@@ -10,7 +10,6 @@ namespace Admin.NET.Plugin.DradaVo.Order;
 
 [ApiDescriptionSettings(Order = 270, Description = "订单交付")]
 [Route("api/Order")]
-[AllowAnonymous]
 [NonUnify]
 public class OrderDeliveryService:IDynamicApiController, ITransient
 {

@@ -15,7 +15,6 @@ namespace Admin.NET.Plugin.DradaVo.Order;
 /// </summary>
 [ApiDescriptionSettings(Order = 255, Description = "产品设计")]
 [Route("api/Order")]
-[AllowAnonymous]
 [NonUnify]
 public class ProductDesignService : IDynamicApiController, ITransient
 {

@@ -9,11 +9,10 @@ using Yitter.IdGenerator;
 namespace Admin.NET.Plugin.DradaVo.Order;
 
 /// <summary>
-/// 销售订单评审（临时放开鉴权）
+/// 销售订单评审
 /// </summary>
 [ApiDescriptionSettings(Order = 300, Description = "销售订单评审")]
 [Route("api/Order")]
-[AllowAnonymous]
 [NonUnify]
 public class SeOrderService : IDynamicApiController, ITransient
 {

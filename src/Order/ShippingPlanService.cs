@@ -9,7 +9,7 @@ namespace Admin.NET.Plugin.DradaVo.Order;
 /// </summary>
 [ApiDescriptionSettings(Order = 290, Description = "出货计划")]
 [Route("api/Order")]
-[AllowAnonymous, NonUnify]
+[NonUnify]
 public class ShippingPlanService : IDynamicApiController, ITransient
 {
     private readonly ISqlSugarClient _db;

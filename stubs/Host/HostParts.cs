@@ -1,10 +1,12 @@
 // Stand-in for the framework host's parts: serving IDynamicApiController classes as controllers,
-// their input validation and friendly errors, and the seed-data runner.
+// their input validation and friendly errors, the seed-data runner and the sign-in.
 using System.Linq.Expressions;
 using System.Reflection;
+using System.Security.Claims;
 using Admin.NET.Core;
 using Furion.DynamicApiController;
 using Furion.FriendlyException;
+using Microsoft.AspNetCore.Authentication.BearerToken;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.Controllers;
 using Microsoft.AspNetCore.Mvc.Filters;
@@ -69,5 +71,34 @@ public static class Seed
             .ToList().ToHashSet();
         var missing = list.Where(r => !known.Contains((long)key.GetValue(r)!)).ToList();
         if (missing.Count > 0) db.Insertable(missing).ExecuteCommand();
+    }
+}
+
+/// <summary>Stand-in for the framework's sign-in (not rebuilt): an account of the setting SignIn:Users
+/// with its password gets a bearer token that carries the claims UserManager reads.</summary>
+public static class SignIn
+{
+    public sealed record Credentials(string? Account, string? Password);
+
+    public sealed class User
+    {
+        public string Account { get; set; } = string.Empty;
+        public string Password { get; set; } = string.Empty;
+        public long UserId { get; set; }
+        public string RealName { get; set; } = string.Empty;
+        public long TenantId { get; set; }
+    }
+
+    public static IResult Login(Credentials input, IConfiguration config)
+    {
+        var user = config.GetSection("SignIn:Users").Get<List<User>>()?
+            .FirstOrDefault(u => u.Account == input.Account && u.Password == input.Password);
+        if (user == null) return Results.Json(new { code = 401, message = "账号或密码错误" }, statusCode: 401);
+        var identity = new ClaimsIdentity(
+        [
+            new Claim("UserId", user.UserId.ToString()), new Claim("Account", user.Account),
+            new Claim("RealName", user.RealName), new Claim("TenantId", user.TenantId.ToString()),
+        ], BearerTokenDefaults.AuthenticationScheme);
+        return Results.SignIn(new ClaimsPrincipal(identity), authenticationScheme: BearerTokenDefaults.AuthenticationScheme);
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for the framework's host program. It does the host's part and no more: registers the
-// framework stand-ins, serves the plug-in's controllers and dynamic API services, creates the tables,
+// framework stand-ins, signs users in and refuses every API not marked [AllowAnonymous] to a caller
+// who is not signed in, serves the plug-in's controllers and dynamic API services, creates the tables,
 // applies the outside-table schema, seeds its base rows and the plug-in's [IncreSeed] data, then hands
 // over to the plug-in's start class.
 using System.Reflection;
@@ -8,6 +9,8 @@ using Dapper;
 using DradaVo.Host;
 using Furion;
 using Furion.DependencyInjection;
+using Microsoft.AspNetCore.Authentication.BearerToken;
+using Microsoft.AspNetCore.Authorization;
 using MySqlConnector;
 using SqlSugar;
 
@@ -16,6 +19,8 @@ var builder = WebApplication.CreateBuilder(args);
 var connectionString = builder.Configuration.GetConnectionString("Default")!;
 
 builder.Services.AddHttpContextAccessor();
+builder.Services.AddAuthentication(BearerTokenDefaults.AuthenticationScheme).AddBearerToken();
+builder.Services.AddAuthorization(o => o.FallbackPolicy = new AuthorizationPolicyBuilder().RequireAuthenticatedUser().Build());
 builder.Services.AddSingleton(new ConnectionConfig { ConnectionString = connectionString });
 builder.Services.AddScoped<SqlSugarClient>();
 builder.Services.AddScoped<ISqlSugarClient>(sp => sp.GetRequiredService<SqlSugarClient>());
@@ -60,6 +65,9 @@ using (var scope = app.Services.CreateScope())
 }
 
 startups.ForEach(s => s.Configure(app));
+app.UseAuthentication();
+app.UseAuthorization();
+app.MapPost("/api/auth/login", SignIn.Login).AllowAnonymous();
 app.MapControllers();
 app.Run();
 

@@ -7,7 +7,8 @@ using MySqlConnector;
 
 namespace DradaVo.Tests;
 
-/// <summary>The host with the real plug-in, started once on a new, empty MariaDB database.</summary>
+/// <summary>The host with the real plug-in, started once on a new, empty MariaDB database; its client is
+/// signed in as the host's built-in account.</summary>
 public sealed class HostFixture : IDisposable
 {
     public string ConnectionString { get; }
@@ -23,8 +24,21 @@ public sealed class HostFixture : IDisposable
         csb.Database = "dradavo_test";
         ConnectionString = csb.ConnectionString;
         _factory = StartHost();
-        Client = _factory.CreateClient();
+        Client = SignedIn(_factory.CreateClient(), "admin", "dradavo");
     }
+
+    /// <summary>Signs the client in through the host's sign-in; its calls then carry the token.</summary>
+    public static HttpClient SignedIn(HttpClient client, string account, string password)
+    {
+        using var response = client.PostAsJsonAsync("/api/auth/login", new { account, password }).Result;
+        Assert.Equal(200, (int)response.StatusCode);
+        var token = (string)JsonNode.Parse(response.Content.ReadAsStringAsync().Result)!["accessToken"]!;
+        client.DefaultRequestHeaders.Authorization = new("Bearer", token);
+        return client;
+    }
+
+    /// <summary>A client of the same host that is not signed in.</summary>
+    public HttpClient Anonymous() => _factory.CreateClient();
 
     public WebApplicationFactory<Program> StartHost() =>
         new WebApplicationFactory<Program>().WithWebHostBuilder(b => b.UseSetting("ConnectionStrings:Default", ConnectionString));

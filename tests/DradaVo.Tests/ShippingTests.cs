@@ -56,7 +56,7 @@ public class ShippingTests(HostFixture host)
         var after = (await HostFixture.Ok(host.Get($"{Plan}/list?billNo={bill}")))["items"]!.AsArray();
         var shipLine = (string)after.Single(i => (string)i!["itemNum"]! == "M1")!["asnRecID"]!;
         Assert.Null(after.Single(i => (string)i!["itemNum"]! == "M2")!["asnRecID"]);
-        Assert.Equal((bill, 10m, "system"), host.Db().QuerySingle<(string, decimal, string)>(
+        Assert.Equal((bill, 10m, "admin"), host.Db().QuerySingle<(string, decimal, string)>(
             "SELECT OrdNbr, QtyToShip, CreateUser FROM ASNBOLShipperDetail WHERE RecID = @shipLine", new { shipLine }));
 
         Assert.Equal("ids 不能为空", await HostFixture.Refused(host.Post($"{Plan}/ship", new { ids = "" })));

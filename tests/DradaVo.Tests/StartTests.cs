@@ -1,3 +1,4 @@
+using System.Net.Http.Json;
 using Admin.NET.Plugin.DradaVo;
 
 namespace DradaVo.Tests;
@@ -43,5 +44,44 @@ public class StartTests(HostFixture host)
             + host.Scalar<long>("SELECT COUNT(*) FROM sys_role_menu WHERE MenuId = 1329002000004")
             + host.Scalar<long>("SELECT COUNT(*) FROM sys_tenant_menu WHERE MenuId = 1329002000004"));
         Assert.Equal("1|Layout|/dradavo/s1/order-mgmt", host.Scalar<string>("SELECT CONCAT(Type, '|', Component, '|', Path) FROM sys_menu WHERE Id = 1322000000003"));
+    }
+
+    private static readonly string[] S0Pages =
+    [
+        "manufacturing/element-params", "manufacturing/line-materials", "manufacturing/line-posts", "manufacturing/material-process-elements",
+        "manufacturing/person-skill-assignments", "manufacturing/person-skills", "manufacturing/preprocess-element-params",
+        "manufacturing/preprocess-elements", "manufacturing/production-lines", "manufacturing/routing-op-details", "manufacturing/sop-documents",
+        "manufacturing/sop-file-types", "manufacturing/standard-bom-lines", "manufacturing/standard-operations", "manufacturing/work-centers",
+        "manufacturing/work-order-controls", "sales/customers", "sales/item-substitute-details", "sales/materials", "sales/order-priority-rules",
+        "supply/srm-purchases", "supply/suppliers", "warehouse/barcode-rules", "warehouse/cost-centers", "warehouse/departments",
+        "warehouse/emp-work-duties", "warehouse/employees", "warehouse/item-packs", "warehouse/label-types", "warehouse/location-shelves",
+        "warehouse/locations", "warehouse/nbr-controls", "warehouse/nbr-types", "warehouse/task-assignments",
+    ];
+
+    [Fact]
+    public async Task Only_signed_in_callers_reach_the_apis_but_the_dashboard_and_material_picker()
+    {
+        using var anonymous = host.Anonymous();
+        using var wrong = await anonymous.PostAsJsonAsync("/api/auth/login", new { account = "admin", password = "x" });
+        Assert.Equal(401, (int)wrong.StatusCode);
+
+        async Task<int> Status(HttpMethod method, string url)
+        {
+            using var request = new HttpRequestMessage(method, url) { Content = method == HttpMethod.Get ? null : JsonContent.Create(new { }) };
+            using var response = await anonymous.SendAsync(request);
+            return (int)response.StatusCode;
+        }
+        foreach (var page in S0Pages)
+            Assert.Equal((page, 401, 401), (page, await Status(HttpMethod.Get, $"/api/s0/{page}"), await Status(HttpMethod.Delete, $"/api/s0/{page}/1")));
+        Assert.Equal(401, await Status(HttpMethod.Get, "/api/s0/sales/substitute-schemes"));
+        Assert.Equal(401, await Status(HttpMethod.Post, "/api/s0/manufacturing/work-ord-control/upsert"));
+        foreach (var job in new[] { "asnshipper", "contract", "productdesign", "seorder", "shippingplan" })
+            Assert.Equal((job, 401, 401), (job, await Status(HttpMethod.Get, $"/api/Order/{job}/list"), await Status(HttpMethod.Post, $"/api/Order/{job}/save")));
+        foreach (var write in new[] { "contract/approve", "contract/reject", "contract/delete", "contract/flow/update", "shippingplan/ship", "asnshipper/delete", "productdesign/delete", "seorder/1/change" })
+            Assert.Equal((write, 401), (write, await Status(HttpMethod.Post, $"/api/Order/{write}")));
+        Assert.Equal(401, await Status(HttpMethod.Get, "/api/Order/delivery/flow/1"));
+
+        Assert.Equal(200, await Status(HttpMethod.Get, "/api/Universal/item/page"));
+        Assert.Equal(200, await Status(HttpMethod.Get, "/api/DradavoKanban/home-l1"));
     }
 }

@@ -2,7 +2,6 @@ namespace Admin.NET.Plugin.DradaVo.Controllers.S0.Manufacturing;
 
 [ApiController]
 [Route("api/s0/manufacturing/line-materials")]
-[AllowAnonymous]
 [NonUnify]
 public class AdoS0MfgLineMaterialsController : ControllerBase
 {

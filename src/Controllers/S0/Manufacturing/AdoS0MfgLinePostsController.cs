@@ -9,7 +9,6 @@ namespace Admin.NET.Plugin.DradaVo.Controllers.S0.Manufacturing;
 
 [ApiController]
 [Route("api/s0/manufacturing/line-posts")]
-[AllowAnonymous]
 [NonUnify]
 public class AdoS0MfgLinePostsController : ControllerBase
 {

@@ -14,7 +14,6 @@ namespace Admin.NET.Plugin.DradaVo.Controllers.S0.Manufacturing;
 /// </summary>
 [ApiController]
 [Route("api/s0/manufacturing/material-process-elements")]
-[AllowAnonymous]
 [NonUnify]
 public class AdoS0MfgMaterialProcessElementsController(
     SqlSugarRepository<AdoS0ItemOpCondition> rep) : ControllerBase

@@ -12,7 +12,6 @@ namespace Admin.NET.Plugin.DradaVo.Controllers.S0.Manufacturing;
 /// </summary>
 [ApiController]
 [Route("api/s0/manufacturing/person-skill-assignments")]
-[AllowAnonymous]
 [NonUnify]
 public class AdoS0MfgPersonSkillAssignmentsController : ControllerBase
 {

@@ -13,7 +13,6 @@ namespace Admin.NET.Plugin.DradaVo.Controllers.S0.Manufacturing;
 /// </summary>
 [ApiController]
 [Route("api/s0/manufacturing/person-skills")]
-[AllowAnonymous]
 [NonUnify]
 public class AdoS0MfgPersonSkillsController : ControllerBase
 {

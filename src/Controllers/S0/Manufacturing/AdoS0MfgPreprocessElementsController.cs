@@ -12,7 +12,6 @@ namespace Admin.NET.Plugin.DradaVo.Controllers.S0.Manufacturing;
 /// <summary>S0 生产 — 预制件元素（CodeType=PrevProcess）。</summary>
 [ApiController]
 [Route("api/s0/manufacturing/preprocess-elements")]
-[AllowAnonymous]
 [NonUnify]
 public class AdoS0MfgPreprocessElementsController : ControllerBase
 {

@@ -14,7 +14,6 @@ namespace Admin.NET.Plugin.DradaVo.Controllers.S0.Manufacturing;
 /// </summary>
 [ApiController]
 [Route("api/s0/manufacturing/production-lines")]
-[AllowAnonymous]
 [NonUnify]
 public class AdoS0MfgProductionLinesController : ControllerBase
 {

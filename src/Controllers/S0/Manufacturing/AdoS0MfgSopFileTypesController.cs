@@ -18,7 +18,6 @@ namespace Admin.NET.Plugin.DradaVo.Controllers.S0.Manufacturing;
 
 [ApiController]
 [Route("api/s0/manufacturing/sop-file-types")]
-[AllowAnonymous]
 [NonUnify]
 public class AdoS0MfgSopFileTypesController : ControllerBase
 {

@@ -18,7 +18,6 @@ namespace Admin.NET.Plugin.DradaVo.Controllers.S0.Manufacturing;
 
 [ApiController]
 [Route("api/s0/manufacturing/standard-operations")]
-[AllowAnonymous]
 [NonUnify]
 public class AdoS0MfgStandardOperationsController : ControllerBase
 {

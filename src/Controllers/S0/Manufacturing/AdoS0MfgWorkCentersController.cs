@@ -18,7 +18,6 @@ namespace Admin.NET.Plugin.DradaVo.Controllers.S0.Manufacturing;
 
 [ApiController]
 [Route("api/s0/manufacturing/work-centers")]
-[AllowAnonymous]
 [NonUnify]
 public class AdoS0MfgWorkCentersController : ControllerBase
 {

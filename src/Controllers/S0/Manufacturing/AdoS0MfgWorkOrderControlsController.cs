@@ -12,7 +12,6 @@ namespace Admin.NET.Plugin.DradaVo.Controllers.S0.Manufacturing;
 
 [ApiController]
 [Route("api/s0/manufacturing/work-order-controls")]
-[AllowAnonymous]
 [NonUnify]
 public class AdoS0MfgWorkOrderControlsController : ControllerBase
 {

@@ -9,7 +9,6 @@ namespace Admin.NET.Plugin.DradaVo.Controllers.S0.Sales;
 
 [ApiController]
 [Route("api/s0/sales/customers")]
-[AllowAnonymous]
 [NonUnify]
 public class AdoS0CustomersController : ControllerBase
 {

@@ -11,7 +11,6 @@ namespace Admin.NET.Plugin.DradaVo.Controllers.S0.Sales;
 /// <summary>S0 物料主档 — /api/s0/sales/materials</summary>
 [ApiController]
 [Route("api/s0/sales/materials")]
-[AllowAnonymous]
 [NonUnify]
 public class AdoS0MaterialsController : ControllerBase
 {

@@ -11,7 +11,6 @@ namespace Admin.NET.Plugin.DradaVo.Controllers.S0.Sales;
 /// <summary>S0 订单优先级规则 — /api/s0/sales/order-priority-rules（对应 ado_s0_priority_code）</summary>
 [ApiController]
 [Route("api/s0/sales/order-priority-rules")]
-[AllowAnonymous]
 [NonUnify]
 public class AdoS0OrderPriorityRulesController : ControllerBase
 {

@@ -11,7 +11,6 @@ namespace Admin.NET.Plugin.DradaVo.Controllers.S0.Sales;
 /// </summary>
 [ApiController]
 [Route("api/s0/sales/substitute-schemes")]
-[AllowAnonymous]
 [NonUnify]
 public class AdoS0SubstituteSchemesController : ControllerBase
 {

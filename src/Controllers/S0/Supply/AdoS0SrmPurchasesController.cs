@@ -14,7 +14,6 @@ namespace Admin.NET.Plugin.DradaVo.Controllers.S0.Supply;
 
 [ApiController]
 [Route("api/s0/supply/srm-purchases")]
-[AllowAnonymous]
 [NonUnify]
 public class AdoS0SrmPurchasesController : ControllerBase
 {

@@ -14,7 +14,6 @@ namespace Admin.NET.Plugin.DradaVo.Controllers.S0.Supply;
 /// </summary>
 [ApiController]
 [Route("api/s0/supply/suppliers")]
-[AllowAnonymous]
 [NonUnify]
 public class AdoS0SuppliersController : ControllerBase
 {

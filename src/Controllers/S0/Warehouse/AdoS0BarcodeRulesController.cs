@@ -7,7 +7,6 @@ namespace Admin.NET.Plugin.DradaVo.Controllers.S0.Warehouse;
 
 [ApiController]
 [Route("api/s0/warehouse/barcode-rules")]
-[AllowAnonymous]
 [NonUnify]
 public class AdoS0BarcodeRulesController : ControllerBase
 {

@@ -12,7 +12,6 @@ namespace Admin.NET.Plugin.DradaVo.Controllers.S0.Warehouse;
 
 [ApiController]
 [Route("api/s0/warehouse/cost-centers")]
-[AllowAnonymous]
 [NonUnify]
 public class AdoS0CostCentersController : ControllerBase
 {

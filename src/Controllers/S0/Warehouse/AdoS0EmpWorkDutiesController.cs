@@ -12,7 +12,6 @@ namespace Admin.NET.Plugin.DradaVo.Controllers.S0.Warehouse;
 /// <summary>API-S0-EMP-06 职责类型管理</summary>
 [ApiController]
 [Route("api/s0/warehouse/emp-work-duties")]
-[AllowAnonymous]
 [NonUnify]
 public class AdoS0EmpWorkDutiesController : ControllerBase
 {

@@ -12,7 +12,6 @@ namespace Admin.NET.Plugin.DradaVo.Controllers.S0.Warehouse;
 /// <summary>API-S0-EMP-01 员工管理</summary>
 [ApiController]
 [Route("api/s0/warehouse/employees")]
-[AllowAnonymous]
 [NonUnify]
 public class AdoS0EmployeesController : ControllerBase
 {

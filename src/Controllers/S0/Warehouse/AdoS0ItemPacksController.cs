@@ -13,7 +13,6 @@ namespace Admin.NET.Plugin.DradaVo.Controllers.S0.Warehouse;
 /// </summary>
 [ApiController]
 [Route("api/s0/warehouse/item-packs")]
-[AllowAnonymous]
 [NonUnify]
 public class AdoS0ItemPacksController : ControllerBase {
     private readonly SqlSugarRepository<AdoS0ItemPackMaster> _rep;

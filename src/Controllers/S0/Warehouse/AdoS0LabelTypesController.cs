@@ -13,7 +13,6 @@ namespace Admin.NET.Plugin.DradaVo.Controllers.S0.Warehouse;
 /// </summary>
 [ApiController]
 [Route("api/s0/warehouse/label-types")]
-[AllowAnonymous]
 [NonUnify]
 public class AdoS0LabelTypesController : ControllerBase {
     private readonly SqlSugarRepository<AdoS0BarCodeType> _rep;

@@ -11,7 +11,6 @@ namespace Admin.NET.Plugin.DradaVo.Controllers.S0.Warehouse;
 [NonUnify]
 [ApiController]
 [Route("api/s0/warehouse/location-shelves")]
-[AllowAnonymous]
 public class AdoS0LocationShelvesController : ControllerBase
 {
 	private readonly SqlSugarRepository<AdoS0LocationShelfMaster> _rep;

@@ -11,7 +11,6 @@ namespace Admin.NET.Plugin.DradaVo.Controllers.S0.Warehouse;
 [NonUnify]
 [ApiController]
 [Route("api/s0/warehouse/nbr-controls")]
-[AllowAnonymous]
 public class AdoS0NbrControlsController : ControllerBase
 {
 	private readonly SqlSugarRepository<AdoS0NbrControl> _rep;

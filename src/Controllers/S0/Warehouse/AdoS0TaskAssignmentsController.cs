@@ -13,7 +13,6 @@ namespace Admin.NET.Plugin.DradaVo.Controllers.S0.Warehouse;
 /// </summary>
 [ApiController]
 [Route("api/s0/warehouse/task-assignments")]
-[AllowAnonymous]
 [NonUnify]
 public class AdoS0TaskAssignmentsController : ControllerBase
 {
