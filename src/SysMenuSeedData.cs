@@ -542,7 +542,7 @@ public class SysMenuSeedData : ISqlSugarEntitySeedData<SysMenu>
             Icon = "ele-List",
             Type = MenuTypeEnum.Menu,
             CreateTime = seedTime,
-            OrderNo = 18,
+            OrderNo = 180,
             Remark = "S0 选择替代方案（只读查询）"
         };
     }

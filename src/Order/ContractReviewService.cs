@@ -330,8 +330,8 @@ public class ContractReviewService : IDynamicApiController, ITransient, IPrivate
             throw Oops.Oh("当前合同评审不在审批中");
 
         var now = DateTime.Now;
-        var account = !string.IsNullOrWhiteSpace(input.ReviewerAccount) ? input.ReviewerAccount : (_userManager.Account ?? "system");
-        var name = string.IsNullOrWhiteSpace(input.ReviewerName) ? account : input.ReviewerName;
+        var account = _userManager.Account ?? "system";
+        var name = string.IsNullOrWhiteSpace(_userManager.RealName) ? account : _userManager.RealName;
 
         // 更新当前节点
         var currentNode = await _flowRep.GetFirstAsync(u => u.ReviewRecID == input.ReviewRecID && u.NodeStatus == "reviewing")
@@ -396,8 +396,8 @@ public class ContractReviewService : IDynamicApiController, ITransient, IPrivate
             throw Oops.Oh("当前合同评审不在审批中");
 
         var now = DateTime.Now;
-        var account = !string.IsNullOrWhiteSpace(input.ReviewerAccount) ? input.ReviewerAccount : (_userManager.Account ?? "system");
-        var name = string.IsNullOrWhiteSpace(input.ReviewerName) ? account : input.ReviewerName;
+        var account = _userManager.Account ?? "system";
+        var name = string.IsNullOrWhiteSpace(_userManager.RealName) ? account : _userManager.RealName;
 
         // 更新当前节点
         var currentNode = await _flowRep.GetFirstAsync(u => u.ReviewRecID == input.ReviewRecID && u.NodeStatus == "reviewing");

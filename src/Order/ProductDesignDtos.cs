@@ -72,5 +72,5 @@ public class ProductDesignSaveInput
 public class ProductDesignDeleteInput
 {
     [Required(ErrorMessage = "Id不能为空")]
-    public long Id { get; set; }
+    public long? Id { get; set; }
 }

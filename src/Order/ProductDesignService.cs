@@ -150,6 +150,8 @@ public class ProductDesignService : IDynamicApiController, ITransient
         var now = DateTime.Now;
         var user = _userManager.Account ?? "system";
 
+        // 单号取当月最大流水+1：命名锁让同时保存的请求依次取号
+        await _db.Ado.ExecuteCommandAsync("DO GET_LOCK('ado_product_design.BillNo', 30)");
         await _db.Ado.BeginTranAsync();
         try
         {
@@ -187,6 +189,10 @@ public class ProductDesignService : IDynamicApiController, ITransient
         {
             await _db.Ado.RollbackTranAsync();
             throw;
+        }
+        finally
+        {
+            await _db.Ado.ExecuteCommandAsync("DO RELEASE_LOCK('ado_product_design.BillNo')");
         }
     }
 

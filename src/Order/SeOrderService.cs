@@ -265,9 +265,20 @@ ORDER BY entry_seq",
             entity.Id = YitIdHelper.NextId();
             entity.IsDeleted = 0;
             entity.CreateTime = DateTime.Now;
-            await _seOrderRep.InsertAsync(entity);
+            // 主表与明细同一事务：明细写入失败时主表一并回滚
+            await _db.Ado.BeginTranAsync();
+            try
+            {
+                await _seOrderRep.InsertAsync(entity);
 
-            await SaveEntriesAsync(entity.Id, input.BillNo, input.Entries);
+                await SaveEntriesAsync(entity.Id, input.BillNo, input.Entries);
+                await _db.Ado.CommitTranAsync();
+            }
+            catch
+            {
+                await _db.Ado.RollbackTranAsync();
+                throw;
+            }
 
             // 操作日志（新增后整单快照）
             var orderAfter = await _seOrderRep.GetFirstAsync(u => u.Id == entity.Id && u.IsDeleted == 0);
@@ -304,9 +315,19 @@ ORDER BY entry_seq",
 
             input.Adapt(order);
             order.UpdateTime = DateTime.Now;
-            await _seOrderRep.UpdateAsync(order);
+            await _db.Ado.BeginTranAsync();
+            try
+            {
+                await _seOrderRep.UpdateAsync(order);
 
-            await SaveEntriesAsync(input.Id.Value, input.BillNo, input.Entries);
+                await SaveEntriesAsync(input.Id.Value, input.BillNo, input.Entries);
+                await _db.Ado.CommitTranAsync();
+            }
+            catch
+            {
+                await _db.Ado.RollbackTranAsync();
+                throw;
+            }
 
             var afterOrder = await _seOrderRep.GetFirstAsync(u =>
                 u.Id == input.Id.Value && u.IsDeleted == 0);

@@ -106,7 +106,7 @@ LEFT JOIN ASNBOLShipperDetail c ON b.ItemNum = c.ContainerItem
 
         var total = await _db.Ado.GetIntAsync($"SELECT COUNT(*) FROM ({baseSql}) AS t", pars);
         var items = await _db.Ado.SqlQueryAsync<ShippingPlanListRow>(
-            $"SELECT * FROM ({baseSql}) AS t ORDER BY t.Id DESC LIMIT {input.PageSize} OFFSET {offset}",
+            $"SELECT * FROM ({baseSql}) AS t ORDER BY t.Id DESC, t.Sid, t.AsnRecID LIMIT {input.PageSize} OFFSET {offset}",
             pars);
 
         return new { total, page = input.Page, pageSize = input.PageSize, items };
@@ -166,55 +166,72 @@ LEFT JOIN ASNBOLShipperDetail c ON b.ItemNum = c.ContainerItem
         var now = DateTime.Now;
         var user = _userManager.Account ?? "system";
 
-        if (input.RecID == null || input.RecID == 0)
+        // 计划与明细的 RecID 取 MAX+1：命名锁让同时保存的请求依次取号；计划与明细同一事务写入
+        await _db.Ado.ExecuteCommandAsync("DO GET_LOCK('ShippingPlan.RecID', 30)");
+        await _db.Ado.BeginTranAsync();
+        try
         {
-            // 新增 — 计算下一个 RecID
-            var maxPlanIdResult = await _db.Ado.GetIntAsync("SELECT IFNULL(MAX(RecID), 0) FROM ShippingPlan");
-            var nextPlanId = maxPlanIdResult + 1;
-
-            var plan = new ShippingPlan
+            if (input.RecID == null || input.RecID == 0)
             {
-                RecID = nextPlanId,
-                Domain = "8010",
-                Priority = 0,
-                LotSerial = input.LotSerial,
-                ShippingDate = !string.IsNullOrWhiteSpace(input.ShippingDate) ? DateTime.Parse(input.ShippingDate) : null,
-                ShippingSite = input.ShippingSite,
-                Consignee = input.Consignee,
-                ShippingAddress = input.ShippingAddress,
-                Telephone = input.Telephone,
-                Remark = input.Remark,
-                IsActive = 1,
-                IsConfirm = 1,
-                CreateUser = user,
-                CreateTime = now
-            };
+                // 新增 — 计算下一个 RecID
+                var maxPlanIdResult = await _db.Ado.GetIntAsync("SELECT IFNULL(MAX(RecID), 0) FROM ShippingPlan");
+                var nextPlanId = maxPlanIdResult + 1;
 
-            await _planRep.InsertAsync(plan);
-            await SaveDetailsAsync(nextPlanId, input.Details, user, now, true);
+                var plan = new ShippingPlan
+                {
+                    RecID = nextPlanId,
+                    Domain = "8010",
+                    Priority = 0,
+                    LotSerial = input.LotSerial,
+                    ShippingDate = !string.IsNullOrWhiteSpace(input.ShippingDate) ? DateTime.Parse(input.ShippingDate) : null,
+                    ShippingSite = input.ShippingSite,
+                    Consignee = input.Consignee,
+                    ShippingAddress = input.ShippingAddress,
+                    Telephone = input.Telephone,
+                    Remark = input.Remark,
+                    IsActive = 1,
+                    IsConfirm = 1,
+                    CreateUser = user,
+                    CreateTime = now
+                };
 
-            return new { id = nextPlanId, message = "新增成功" };
+                await _planRep.InsertAsync(plan);
+                await SaveDetailsAsync(nextPlanId, input.Details, user, now, true);
+                await _db.Ado.CommitTranAsync();
+
+                return new { id = nextPlanId, message = "新增成功" };
+            }
+            else
+            {
+                // 编辑
+                var plan = await _planRep.GetFirstAsync(u => u.RecID == input.RecID.Value)
+                    ?? throw Oops.Oh("出货计划不存在");
+
+                plan.LotSerial = input.LotSerial;
+                plan.ShippingDate = !string.IsNullOrWhiteSpace(input.ShippingDate) ? DateTime.Parse(input.ShippingDate) : null;
+                plan.ShippingSite = input.ShippingSite;
+                plan.Consignee = input.Consignee;
+                plan.ShippingAddress = input.ShippingAddress;
+                plan.Telephone = input.Telephone;
+                plan.Remark = input.Remark;
+                plan.UpdateUser = user;
+                plan.UpdateTime = now;
+
+                await _planRep.UpdateAsync(plan);
+                await SaveDetailsAsync(input.RecID.Value, input.Details, user, now, false);
+                await _db.Ado.CommitTranAsync();
+
+                return new { id = input.RecID, message = "编辑成功" };
+            }
         }
-        else
+        catch
         {
-            // 编辑
-            var plan = await _planRep.GetFirstAsync(u => u.RecID == input.RecID.Value)
-                ?? throw Oops.Oh("出货计划不存在");
-
-            plan.LotSerial = input.LotSerial;
-            plan.ShippingDate = !string.IsNullOrWhiteSpace(input.ShippingDate) ? DateTime.Parse(input.ShippingDate) : null;
-            plan.ShippingSite = input.ShippingSite;
-            plan.Consignee = input.Consignee;
-            plan.ShippingAddress = input.ShippingAddress;
-            plan.Telephone = input.Telephone;
-            plan.Remark = input.Remark;
-            plan.UpdateUser = user;
-            plan.UpdateTime = now;
-
-            await _planRep.UpdateAsync(plan);
-            await SaveDetailsAsync(input.RecID.Value, input.Details, user, now, false);
-
-            return new { id = input.RecID, message = "编辑成功" };
+            await _db.Ado.RollbackTranAsync();
+            throw;
+        }
+        finally
+        {
+            await _db.Ado.ExecuteCommandAsync("DO RELEASE_LOCK('ShippingPlan.RecID')");
         }
     }
 

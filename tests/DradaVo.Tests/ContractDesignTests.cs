@@ -57,7 +57,7 @@ public class ContractDesignTests(HostFixture host)
         var done = await HostFixture.Ok(host.Get($"{Contract}/{id}"));
         Assert.Equal(("completed", 5, "已完成"), ((string)done["flowStatus"]!, (int)done["currentStage"]!, (string)done["currentDept"]!));
         Assert.All(done["flows"]!.AsArray(), f => Assert.Equal("approved", (string)f!["nodeStatus"]!));
-        Assert.Equal(("law01", "同意"), ((string)done["flows"]![0]!["reviewerAccount"]!, (string)done["flows"]![0]!["opinion"]!));
+        Assert.Equal(("admin", "系统管理员", "同意"), ((string)done["flows"]![0]!["reviewerAccount"]!, (string)done["flows"]![0]!["reviewerName"]!, (string)done["flows"]![0]!["opinion"]!));
         Assert.Equal("该合同评审已完成，无需再次提交", await HostFixture.Refused(host.Post($"{Contract}/submit", new { recID = id })));
     }
 
@@ -68,11 +68,11 @@ public class ContractDesignTests(HostFixture host)
         Assert.Equal("当前合同评审不在审批中", await HostFixture.Refused(host.Post($"{Contract}/approve", new { reviewRecID = id })));
         await HostFixture.Ok(host.Post($"{Contract}/submit", new { recID = id }));
         await HostFixture.Ok(host.Post($"{Contract}/approve", new { reviewRecID = id }));
-        var rejected = await HostFixture.Ok(host.Post($"{Contract}/reject", new { reviewRecID = id, opinion = "资料不全" }));
+        var rejected = await HostFixture.Ok(host.Post($"{Contract}/reject", new { reviewRecID = id, opinion = "资料不全", reviewerAccount = "tech01", reviewerName = "李工" }));
         Assert.Equal("已驳回，请修改后重新提交", (string)rejected["message"]!);
         var detail = await HostFixture.Ok(host.Get($"{Contract}/{id}"));
         Assert.Equal("rejected", (string)detail["flowStatus"]!);
-        Assert.Equal(("rejected", "资料不全"), ((string)detail["flows"]![1]!["nodeStatus"]!, (string)detail["flows"]![1]!["opinion"]!));
+        Assert.Equal(("rejected", "资料不全", "admin"), ((string)detail["flows"]![1]!["nodeStatus"]!, (string)detail["flows"]![1]!["opinion"]!, (string)detail["flows"]![1]!["reviewerAccount"]!));
         Assert.Equal("当前合同评审不在审批中", await HostFixture.Refused(host.Post($"{Contract}/reject", new { reviewRecID = id })));
 
         var node = (int)detail["flows"]![2]!["recID"]!;

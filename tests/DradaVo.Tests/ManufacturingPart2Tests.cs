@@ -143,7 +143,8 @@ public class ManufacturingPart2Tests(HostFixture host)
         var (domain, factory) = (HostFixture.Unique("mf"), HostFixture.UniqueRef());
         var item = HostFixture.Unique("FG");
         await host.Post("/api/s0/sales/materials", new { companyRefId = 1, factoryRefId = factory, domainCode = domain, itemNum = item, descr = "成品" });
-        await host.Post($"{Root}/routing-op-details", new { companyRefId = 1, factoryRefId = factory, routeCode = "R1", routeName = "总装", materialCode = item, operationCode = "10", operationDescription = "装配" });
+        foreach (var route in new[] { "R1", "R2" })
+            await host.Post($"{Root}/routing-op-details", new { companyRefId = 1, factoryRefId = factory, routeCode = route, routeName = "总装", materialCode = item, operationCode = "10", operationDescription = "装配" });
         var (status, a) = await host.Post(url, new { domain, itemNum = item, op = "10", itemCode = "E1", typed = "T" });
         Assert.Equal((200, "Prod"), (status, (string)a!["codeType"]!));
         await host.Post(url, new { domain, itemNum = "OTHER", itemCode = "E2" });
@@ -167,13 +168,14 @@ public class ManufacturingPart2Tests(HostFixture host)
         var item = HostFixture.Unique("FG");
         await host.Post($"{Root}/sop-file-types", new { domain, imageTypeID = "PDF", descr = "作业指导书" });
         await host.Post($"{Root}/production-lines", Body(factory, domain, ("line", "L1"), ("describe", "一号线")));
-        await host.Post($"{Root}/routing-op-details", new { companyRefId = 1, factoryRefId = factory, routeCode = "R1", routeName = "总装", materialCode = item, operationCode = "10", operationDescription = "装配" });
+        foreach (var route in new[] { "R1", "R2" })
+            await host.Post($"{Root}/routing-op-details", new { companyRefId = 1, factoryRefId = factory, routeCode = route, routeName = "总装", materialCode = item, operationCode = "10", operationDescription = "装配" });
         var (status, a) = await host.Post(url, new { domain, line = "L1", itemNum = item, op = "10", imageTypeID = "PDF", path = "/sop/a.pdf", rev = "A" });
         Assert.Equal(200, status);
         await host.Post(url, new { domain, path = "/sop/b.pdf" });
 
         var (_, list) = await host.Get($"{url}?domain={domain}");
-        Assert.Equal(2, (int)list!["total"]!);
+        Assert.Equal((2, 2), ((int)list!["total"]!, list["items"]!.AsArray().Count));
         var (_, found) = await host.Get($"{url}?domain={domain}&keyword=a.pdf");
         var row = found!["items"]!.AsArray().Single()!;
         Assert.Equal(("L1 一号线", "10 装配", "作业指导书"), ((string)row["lineDisplay"]!, (string)row["opDisplay"]!, (string)row["imgType"]!));

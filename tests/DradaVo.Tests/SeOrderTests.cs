@@ -1,3 +1,4 @@
+using System.Net.Http.Json;
 using Dapper;
 
 namespace DradaVo.Tests;
@@ -129,6 +130,14 @@ public class SeOrderTests(HostFixture host)
         await host.Post($"{Url}/save", Order(bill, "C1", [Entry("M1", 1, entry)], id));
         var last = host.Scalar<string>("SELECT Message FROM sys_log_op WHERE RequestParam LIKE CONCAT('%', @id, '%') ORDER BY Id DESC LIMIT 1", new { id = id.ToString() });
         Assert.Equal($"修改订单，订单编号：{bill}。（主表与明细字段无变化）", last);
+
+        // An entry that cannot be written takes its header back with it, on create and on edit.
+        var badEntries = new[] { new { itemNumber = "M1", planDate = "not-a-date" } };
+        var badBill = HostFixture.Unique("SO");
+        using (var failed = await host.Client.PostAsJsonAsync($"{Url}/save", new { billNo = badBill, entries = badEntries }))
+            Assert.Equal((500, 0L), ((int)failed.StatusCode, host.Scalar<long>("SELECT COUNT(*) FROM crm_seorder WHERE bill_no = @badBill", new { badBill })));
+        using (var failed = await host.Client.PostAsJsonAsync($"{Url}/save", new { id, billNo = bill, country = "德国", entries = badEntries }))
+            Assert.Equal((500, "中国"), ((int)failed.StatusCode, host.Scalar<string>("SELECT country FROM crm_seorder WHERE Id = @id", new { id })));
     }
 
     [Fact]

@@ -1,3 +1,4 @@
+using System.Net.Http.Json;
 using Dapper;
 using System.Text.Json.Nodes;
 
@@ -40,6 +41,16 @@ public class ShippingTests(HostFixture host)
 
         Assert.Equal("出货计划不存在", await HostFixture.Refused(host.Get($"{Plan}/987654")));
         Assert.Equal("出货计划不存在", await HostFixture.Refused(host.Post($"{Plan}/save", new { recID = 987654 })));
+
+        // Plans saved at the same time each get their own plan and detail ids.
+        var ids = await Task.WhenAll(Enumerable.Range(0, 8).Select(_ => NewPlan(bill, "LOT-P")));
+        Assert.Equal(8, ids.Distinct().Count());
+        Assert.Equal(16, host.Scalar<long>("SELECT COUNT(*) FROM ShippingPlanDetail WHERE plan_id IN @ids", new { ids }));
+
+        // A detail that cannot be written leaves no plan behind.
+        var lot = HostFixture.Unique("LOT");
+        using (var failed = await host.Client.PostAsJsonAsync($"{Plan}/save", new { lotSerial = lot, details = new[] { new { billNo = bill, itemNum = "M9", ordDate = "not-a-date" } } }))
+            Assert.Equal((500, 0L), ((int)failed.StatusCode, host.Scalar<long>("SELECT COUNT(*) FROM ShippingPlan WHERE LotSerial = @lot", new { lot })));
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 // Stand-in for SqlSugar's queryables: each call composes a linq2db IQueryable, which runs as SQL on
 // MariaDB when a terminal call (ToList, Count, First, Any) is made. Joins keep their tables in a row
-// type (JoinRow) and each (a, b, ...) lambda is rewritten onto that row.
+// type (JoinRow) and each (a, b, ...) lambda is rewritten onto that row; a SqlFunc subquery in a join's
+// condition becomes a linq2db subquery.
 using System.Linq.Expressions;
 using LinqToDB;
 using LinqToDB.Async;
@@ -71,7 +72,7 @@ public sealed class SugarQueryable<T> : ISugarQueryable<T>
     {
         var inner = Client.Queryable<T2>().AsLinq();
         return new SugarQueryable<T, T2>(Client,
-            _query.LeftJoin(inner, on, (a, b) => new JoinRow<T, T2, object, object> { A = a, B = b }));
+            _query.LeftJoin(inner, Subqueries.Expand(Client, on), (a, b) => new JoinRow<T, T2, object, object> { A = a, B = b }));
     }
 
     public Task<int> CountAsync() => Client.RunAsync(_ => _query.CountAsync());
@@ -124,6 +125,39 @@ internal static class JoinLambda
     }
 }
 
+/// <summary>SqlSugar's SqlFunc: a subquery over table T inside a query's lambda.</summary>
+public static class SqlFunc
+{
+    public static Subqueryable<T> Subqueryable<T>() where T : class, new() => new();
+}
+
+/// <summary>Only a marker in an expression: the queryables turn it into SQL, it never runs itself.</summary>
+public sealed class Subqueryable<T> where T : class, new()
+{
+    public Subqueryable<T> Where(Expression<Func<T, bool>> predicate) => this;
+    public TResult Min<TResult>(Expression<Func<T, TResult>> selector) => throw new NotSupportedException("SqlFunc runs only inside a query");
+}
+
+/// <summary>Rewrites SqlFunc.Subqueryable&lt;T&gt;().Where(p).Min(s) into the linq2db subquery
+/// table&lt;T&gt;.Where(p).Min(s) on the client's connection.</summary>
+internal sealed class Subqueries(SqlSugarClient client) : ExpressionVisitor
+{
+    public static TLambda Expand<TLambda>(SqlSugarClient client, TLambda lambda) where TLambda : LambdaExpression =>
+        (TLambda)new Subqueries(client).Visit(lambda);
+
+    protected override Expression VisitMethodCall(MethodCallExpression node)
+    {
+        if (node.Object?.Type is not { IsGenericType: true } type || type.GetGenericTypeDefinition() != typeof(Subqueryable<>) || node.Method.Name != "Min")
+            return base.VisitMethodCall(node);
+        var entity = type.GetGenericArguments()[0];
+        var where = (MethodCallExpression)node.Object;
+        var table = typeof(SqlSugarClient).GetMethod(nameof(SqlSugarClient.Queryable))!.MakeGenericMethod(entity).Invoke(client, null)!;
+        var source = Expression.Constant(table.GetType().GetMethod("AsLinq")!.Invoke(table, null), typeof(IQueryable<>).MakeGenericType(entity));
+        var filtered = Expression.Call(typeof(Queryable), nameof(Queryable.Where), [entity], source, Visit(where.Arguments[0]));
+        return Expression.Call(typeof(Queryable), nameof(Queryable.Min), [entity, node.Type], filtered, Visit(node.Arguments[0]));
+    }
+}
+
 public interface ISugarQueryable<T, T2>
 {
     ISugarQueryable<T, T2> Where(Expression<Func<T, T2, bool>> predicate);
@@ -167,7 +201,7 @@ public sealed class SugarQueryable<T, T2> : ISugarQueryable<T, T2>
 
     public ISugarQueryable<T, T2, T3> LeftJoin<T3>(Expression<Func<T, T2, T3, bool>> on) where T3 : class, new() =>
         new SugarQueryable<T, T2, T3>(_client, _rows.LeftJoin(_client.Queryable<T3>().AsLinq(),
-            JoinLambda.OnRowAnd<JoinRow<T, T2, object, object>, T3, bool>(on),
+            JoinLambda.OnRowAnd<JoinRow<T, T2, object, object>, T3, bool>(Subqueries.Expand(_client, on)),
             (r, c) => new JoinRow<T, T2, T3, object> { A = r.A, B = r.B, C = c }));
 
     public ISugarQueryable<TResult> Select<TResult>(Expression<Func<T, T2, TResult>> selector) =>
@@ -192,7 +226,7 @@ public sealed class SugarQueryable<T, T2, T3> : ISugarQueryable<T, T2, T3>
 
     public ISugarQueryable<T, T2, T3, T4> LeftJoin<T4>(Expression<Func<T, T2, T3, T4, bool>> on) where T4 : class, new() =>
         new SugarQueryable<T, T2, T3, T4>(_client, _rows.LeftJoin(_client.Queryable<T4>().AsLinq(),
-            JoinLambda.OnRowAnd<JoinRow<T, T2, T3, object>, T4, bool>(on),
+            JoinLambda.OnRowAnd<JoinRow<T, T2, T3, object>, T4, bool>(Subqueries.Expand(_client, on)),
             (r, d) => new JoinRow<T, T2, T3, T4> { A = r.A, B = r.B, C = r.C, D = d }));
 
     public ISugarQueryable<TResult> Select<TResult>(Expression<Func<T, T2, T3, TResult>> selector) =>

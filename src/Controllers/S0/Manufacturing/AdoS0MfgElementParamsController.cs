@@ -41,7 +41,7 @@ public class AdoS0MfgElementParamsController : ControllerBase
     [HttpGet("{id:long}")]
     public async Task<IActionResult> GetAsync(long id)
     {
-        var entity = await _rep.GetByIdAsync(id);
+        var entity = await _rep.GetFirstAsync(x => x.Id == id && x.CodeType == "Prod");
         return entity != null ? Ok(entity) : NotFound();
     }
 
@@ -68,7 +68,7 @@ public class AdoS0MfgElementParamsController : ControllerBase
     [HttpPut("{id:long}")]
     public async Task<IActionResult> UpdateAsync(long id, [FromBody] AdoS0DevMonitorUpsertDto dto)
     {
-        var entity = await _rep.GetByIdAsync(id);
+        var entity = await _rep.GetFirstAsync(x => x.Id == id && x.CodeType == "Prod");
         if (entity == null) return NotFound();
         entity.Domain = dto.Domain.Trim(); entity.CodeType = "Prod";
         entity.DeviceNumber = dto.DeviceNumber.Trim(); entity.DeviceDescr = dto.DeviceDescr;
@@ -84,7 +84,7 @@ public class AdoS0MfgElementParamsController : ControllerBase
     [HttpDelete("{id:long}")]
     public async Task<IActionResult> DeleteAsync(long id)
     {
-        var entity = await _rep.GetByIdAsync(id);
+        var entity = await _rep.GetFirstAsync(x => x.Id == id && x.CodeType == "Prod");
         if (entity == null) return NotFound();
         await _rep.DeleteAsync(entity);
         return Ok(new { message = "删除成功" });

@@ -43,7 +43,7 @@ public class AdoS0MfgPreprocessElementParamsController : ControllerBase
     [HttpGet("{id:long}")]
     public async Task<IActionResult> GetAsync(long id)
     {
-        var e = await _rep.GetByIdAsync(id);
+        var e = await _rep.GetFirstAsync(x => x.Id == id && x.CodeType == "PrevProcess");
         return e != null ? Ok(e) : NotFound();
     }
 
@@ -77,7 +77,7 @@ public class AdoS0MfgPreprocessElementParamsController : ControllerBase
     [HttpPut("{id:long}")]
     public async Task<IActionResult> UpdateAsync(long id, [FromBody] AdoS0DevMonitorUpsertDto dto)
     {
-        var entity = await _rep.GetByIdAsync(id);
+        var entity = await _rep.GetFirstAsync(x => x.Id == id && x.CodeType == "PrevProcess");
         if (entity == null) return NotFound();
         entity.Domain = dto.Domain.Trim();
         entity.CodeType = "PrevProcess";
@@ -100,7 +100,7 @@ public class AdoS0MfgPreprocessElementParamsController : ControllerBase
     [HttpDelete("{id:long}")]
     public async Task<IActionResult> DeleteAsync(long id)
     {
-        var e = await _rep.GetByIdAsync(id);
+        var e = await _rep.GetFirstAsync(x => x.Id == id && x.CodeType == "PrevProcess");
         if (e == null) return NotFound();
         await _rep.DeleteAsync(e);
         return Ok(new { message = "删除成功" });

@@ -158,7 +158,7 @@ public class AdoS0MfgRoutingOpDetailsController : ControllerBase
         e.IsEnabled = dto.IsEnabled;
         e.IsConfirm = dto.IsConfirm;
         e.CommentIndex = dto.CommentIndex;
-        e.CreateUser = dto.CreateUser;
+        e.CreateUser = dto.CreateUser ?? e.CreateUser;
         e.UpdateUser = dto.UpdateUser;
     }
 }

@@ -44,7 +44,9 @@ public class AdoS0MfgSopDocumentsController : ControllerBase
         var list = await baseQuery
             .LeftJoin<AdoS0ImageType>((qsi, it) => qsi.ImageTypeID == it.ImageTypeID && qsi.Domain == it.Domain)
             .LeftJoin<AdoS0LineMaster>((qsi, it, lm) => qsi.Line == lm.Line && qsi.Domain == lm.Domain)
-            .LeftJoin<AdoS0MfgRoutingOpDetail>((qsi, it, lm, rd) => qsi.ItemNum == rd.MaterialCode && qsi.Op == rd.OperationCode)
+            // 同一物料与工序可出现在多条工艺路线中：只取 Id 最小的一行，每个 SOP 文件只列一次
+            .LeftJoin<AdoS0MfgRoutingOpDetail>((qsi, it, lm, rd) => qsi.ItemNum == rd.MaterialCode && qsi.Op == rd.OperationCode
+                && rd.Id == SqlFunc.Subqueryable<AdoS0MfgRoutingOpDetail>().Where(r => r.MaterialCode == rd.MaterialCode && r.OperationCode == rd.OperationCode).Min(r => r.Id))
             .OrderByDescending((qsi, it, lm, rd) => qsi.Id)
             .Select((qsi, it, lm, rd) => new
             {

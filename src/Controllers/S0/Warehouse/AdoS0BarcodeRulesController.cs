@@ -167,7 +167,7 @@ public class AdoS0BarcodeRulesController : ControllerBase
         foreach (var rule in rules)
         {
             if (string.IsNullOrWhiteSpace(rule.Customer)) continue;
-            var supp = suppList.Find(s => string.Equals(s.Supp, rule.Customer, StringComparison.OrdinalIgnoreCase));
+            var supp = suppList.Find(s => s.FactoryRefId == rule.FactoryRefId && string.Equals(s.Supp, rule.Customer, StringComparison.OrdinalIgnoreCase));
             rule.SuppName = supp?.SortName;
         }
     }
