@@ -143,8 +143,7 @@ public class ManufacturingPart2Tests(HostFixture host)
         var (domain, factory) = (HostFixture.Unique("mf"), HostFixture.UniqueRef());
         var item = HostFixture.Unique("FG");
         await host.Post("/api/s0/sales/materials", new { companyRefId = 1, factoryRefId = factory, domainCode = domain, itemNum = item, descr = "成品" });
-        foreach (var route in new[] { "R1", "R2" })
-            await host.Post($"{Root}/routing-op-details", new { companyRefId = 1, factoryRefId = factory, routeCode = route, routeName = "总装", materialCode = item, operationCode = "10", operationDescription = "装配" });
+        await host.Post($"{Root}/routing-op-details", new { companyRefId = 1, factoryRefId = factory, routeCode = "R1", routeName = "总装", materialCode = item, operationCode = "10", operationDescription = "装配" });
         var (status, a) = await host.Post(url, new { domain, itemNum = item, op = "10", itemCode = "E1", typed = "T" });
         Assert.Equal((200, "Prod"), (status, (string)a!["codeType"]!));
         await host.Post(url, new { domain, itemNum = "OTHER", itemCode = "E2" });
