@@ -25,9 +25,7 @@ public class AdoS0MfgLineMaterialsController : ControllerBase
     [HttpGet]
     public async Task<IActionResult> GetPagedAsync([FromQuery] AdoS0ProdLineDetailQueryDto q)
     {
-        var page = q.EffectivePage;
-        var pageSize = q.PageSize;
-        (page, pageSize) = PagingGuard.Normalize(page, pageSize, 200);
+        var (page, pageSize) = PagingGuard.Normalize(q.EffectivePage, q.PageSize, 200);
         var query = _rep.AsQueryable()
             .Where(x => x.IsActive)
             .WhereIF(!string.IsNullOrWhiteSpace(q.Domain), x => x.Domain == q.Domain)

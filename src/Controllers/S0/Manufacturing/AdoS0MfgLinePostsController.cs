@@ -28,9 +28,7 @@ public class AdoS0MfgLinePostsController : ControllerBase
     [HttpGet]
     public async Task<IActionResult> GetPagedAsync([FromQuery] AdoS0LineSkillMasterQueryDto q)
     {
-        var page = q.Page;
-        var pageSize = q.PageSize;
-        (page, pageSize) = PagingGuard.Normalize(page, pageSize, 200);
+        var (page, pageSize) = PagingGuard.Normalize(q.Page, q.PageSize, 200);
         var domain = q.Domain.Trim();
         var query = _postRep.AsQueryable()
             .Where(x => x.Domain == domain)

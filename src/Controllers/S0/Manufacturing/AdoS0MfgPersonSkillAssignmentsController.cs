@@ -25,9 +25,7 @@ public class AdoS0MfgPersonSkillAssignmentsController : ControllerBase
     [HttpGet]
     public async Task<IActionResult> GetPagedAsync([FromQuery] AdoS0EmpSkillsQueryDto q)
     {
-        var page = q.EffectivePage;
-        var pageSize = q.PageSize;
-        (page, pageSize) = PagingGuard.Normalize(page, pageSize);
+        var (page, pageSize) = PagingGuard.Normalize(q.EffectivePage, q.PageSize);
         var query = _rep.AsQueryable()
             .WhereIF(!string.IsNullOrWhiteSpace(q.Domain), x => x.Domain == q.Domain)
             .WhereIF(!string.IsNullOrWhiteSpace(q.Employee), x => x.Employee.Contains(q.Employee))

@@ -26,9 +26,7 @@ public class AdoS0MfgPersonSkillsController : ControllerBase
     [HttpGet]
     public async Task<IActionResult> GetPagedAsync([FromQuery] AdoS0MfgPersonSkillQueryDto q)
     {
-        var page = q.EffectivePage;
-        var pageSize = q.PageSize;
-        (page, pageSize) = PagingGuard.Normalize(page, pageSize);
+        var (page, pageSize) = PagingGuard.Normalize(q.EffectivePage, q.PageSize);
         var query = _rep.AsQueryable()
             .WhereIF(q.CompanyRefId.HasValue, x => x.CompanyRefId == q.CompanyRefId!.Value)
             .WhereIF(q.FactoryRefId.HasValue, x => x.FactoryRefId == q.FactoryRefId!.Value)

@@ -25,9 +25,7 @@ public class AdoS0MfgPreprocessElementParamsController : ControllerBase
     [HttpGet]
     public async Task<IActionResult> GetPagedAsync([FromQuery] AdoS0DevMonitorQueryDto q)
     {
-        var page = q.Page;
-        var pageSize = q.PageSize;
-        (page, pageSize) = PagingGuard.Normalize(page, pageSize);
+        var (page, pageSize) = PagingGuard.Normalize(q.Page, q.PageSize);
         var domain = q.Domain.Trim();
         var query = _rep.AsQueryable()
             .Where(x => x.Domain == domain && x.CodeType == "PrevProcess")

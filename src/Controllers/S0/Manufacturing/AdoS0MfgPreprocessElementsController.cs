@@ -34,8 +34,8 @@ public class AdoS0MfgPreprocessElementsController : ControllerBase
     {
         var (pageIndex, pageSize) = PagingGuard.Normalize(q.EffectivePage, q.PageSize);
         var domain = (q.FactoryRefId?.ToString() ?? "").Trim();
-        if (HttpContext.Request.Query.TryGetValue("domain", out var _qsDomain) && !string.IsNullOrWhiteSpace(_qsDomain))
-            domain = _qsDomain.ToString().Trim();
+        if (HttpContext.Request.Query.TryGetValue("domain", out var queryDomain) && !string.IsNullOrWhiteSpace(queryDomain))
+            domain = queryDomain.ToString().Trim();
         if (string.IsNullOrWhiteSpace(domain))
             return Ok(new { total = 0, pageIndex, pageSize, items = Array.Empty<object>() });
 
@@ -76,15 +76,15 @@ public class AdoS0MfgPreprocessElementsController : ControllerBase
 
         var resultItems = items.Select(x =>
         {
-            var hasItem = itemDescrMap.TryGetValue(x.ItemNum, out var icn);
-            opDescrMap.TryGetValue(x.Op ?? "", out var ocn);
+            var hasItem = itemDescrMap.TryGetValue(x.ItemNum, out var itemDescr);
+            opDescrMap.TryGetValue(x.Op ?? "", out var opDescr);
             return new
             {
                 id = x.Id,
                 materialCode = x.ItemNum,
-                materialName = hasItem ? icn : "",
+                materialName = hasItem ? itemDescr : "",
                 opCode = x.Op,
-                opName = ocn ?? "",
+                opName = opDescr ?? "",
                 elementCode = x.ItemCode,
                 descr = x.Descr,
                 isMain = x.IsMain,

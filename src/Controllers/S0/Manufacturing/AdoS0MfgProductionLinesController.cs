@@ -20,7 +20,7 @@ public class AdoS0MfgProductionLinesController : ControllerBase
     private readonly SqlSugarRepository<AdoS0LineMaster> _rep;
     public AdoS0MfgProductionLinesController(SqlSugarRepository<AdoS0LineMaster> rep) => _rep = rep;
 
-    /// <summary>分页查询生产线列表（§5.1 注意点）。</summary>
+    /// <summary>分页查询生产线列表。</summary>
     [HttpGet]
     public async Task<IActionResult> GetPagedAsync([FromQuery] AdoS0LineMasterQueryDto q)
     {

@@ -10,7 +10,7 @@ using SqlSugar;
 namespace Admin.NET.Plugin.DradaVo.Controllers.S0.Manufacturing;
 
 /// <summary>
-/// 基础数据·制造 - 工艺路线工序明细（路线级单值属性，按 §5.1 工艺路线行对齐）
+/// 基础数据·制造 - 工艺路线工序明细（路线级单值属性，按工艺路线行对齐）
 /// </summary>
 [ApiController]
 [Route("api/s0/manufacturing/routing-op-details")]
@@ -20,7 +20,7 @@ public class AdoS0MfgRoutingOpDetailsController : ControllerBase
     private readonly SqlSugarRepository<AdoS0MfgRoutingOpDetail> _rep;
     public AdoS0MfgRoutingOpDetailsController(SqlSugarRepository<AdoS0MfgRoutingOpDetail> rep) => _rep = rep;
 
-    /// <summary>分页查询工艺路线工序明细列表（§5.1，关键字匹配工艺路线/物料/工序/工作中心）。</summary>
+    /// <summary>分页查询工艺路线工序明细列表（关键字匹配工艺路线/物料/工序/工作中心）。</summary>
     [HttpGet]
     public async Task<IActionResult> GetPagedAsync([FromQuery] AdoS0MfgRoutingOpDetailQueryDto q)
     {

@@ -1,16 +1,11 @@
-#nullable disable
 using Admin.NET.Core;
 using System;
-using System.ComponentModel.DataAnnotations;
 using System.Linq;
-using System.Linq.Expressions;
-using System.Security.Cryptography;
 using System.Threading.Tasks;
 using Admin.NET.Plugin.DradaVo.Dto.S0.Manufacturing;
 using Admin.NET.Plugin.DradaVo.Entity.S0.Manufacturing;
 using Admin.NET.Plugin.DradaVo.Infrastructure;
 using Microsoft.AspNetCore.Authorization;
-using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using SqlSugar;
 
@@ -31,9 +26,7 @@ public class AdoS0MfgSopFileTypesController : ControllerBase
     [HttpGet]
     public async Task<IActionResult> GetPagedAsync([FromQuery] AdoS0MfgSopFileTypeQueryDto q)
     {
-        var page = q.Page;
-        var pageSize = q.PageSize;
-        (page, pageSize) = PagingGuard.Normalize(page, pageSize, 200);
+        var (page, pageSize) = PagingGuard.Normalize(q.Page, q.PageSize, 200);
         var query = _rep.AsQueryable()
             .Where(x => x.Domain == q.Domain.Trim())
             .WhereIF(!string.IsNullOrWhiteSpace(q.Keyword), x => x.ImageTypeID.Contains(q.Keyword!) || (x.Descr != null && x.Descr.Contains(q.Keyword!)));

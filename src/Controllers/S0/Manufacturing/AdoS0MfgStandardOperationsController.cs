@@ -1,16 +1,11 @@
-#nullable disable
 using Admin.NET.Core;
 using System;
-using System.ComponentModel.DataAnnotations;
 using System.Linq;
-using System.Linq.Expressions;
-using System.Security.Cryptography;
 using System.Threading.Tasks;
 using Admin.NET.Plugin.DradaVo.Dto.S0.Manufacturing;
 using Admin.NET.Plugin.DradaVo.Entity.S0.Manufacturing;
 using Admin.NET.Plugin.DradaVo.Infrastructure;
 using Microsoft.AspNetCore.Authorization;
-using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using SqlSugar;
 
@@ -32,9 +27,7 @@ public class AdoS0MfgStandardOperationsController : ControllerBase
     [HttpGet]
     public async Task<IActionResult> GetPagedAsync([FromQuery] AdoS0StdOpMasterQueryDto q)
     {
-        var page = q.EffectivePage;
-        var pageSize = q.PageSize;
-        (page, pageSize) = PagingGuard.Normalize(page, pageSize, 200);
+        var (page, pageSize) = PagingGuard.Normalize(q.EffectivePage, q.PageSize, 200);
         var query = _rep.AsQueryable()
             .WhereIF(q.CompanyRefId.HasValue, x => x.CompanyRefId == q.CompanyRefId!.Value)
             .WhereIF(q.FactoryRefId.HasValue, x => x.FactoryRefId == q.FactoryRefId!.Value)

@@ -25,9 +25,7 @@ public class AdoS0MfgWorkOrderControlsController : ControllerBase
     [HttpGet]
     public async Task<IActionResult> GetPagedAsync([FromQuery] AdoS0MfgWorkOrderControlQueryDto q)
     {
-        var page = q.EffectivePage;
-        var pageSize = q.PageSize;
-        (page, pageSize) = PagingGuard.Normalize(page, pageSize, 200);
+        var (page, pageSize) = PagingGuard.Normalize(q.EffectivePage, q.PageSize, 200);
         var query = _rep.AsQueryable()
             .WhereIF(q.CompanyRefId.HasValue, x => x.CompanyRefId == q.CompanyRefId!.Value)
             .WhereIF(q.FactoryRefId.HasValue, x => x.FactoryRefId == q.FactoryRefId!.Value)

@@ -35,11 +35,7 @@ public class AdoS0ProductStructuresController : ControllerBase
     [HttpGet]
     public async Task<IActionResult> GetPagedAsync([FromQuery] AdoS0ProductStructureQueryDto q)
     {
-        var page = q.EffectivePage;
-        var pageSize = q.PageSize;
-        var (normalizedPage, normalizedPageSize) = PagingGuard.Normalize(page, pageSize, 200);
-        page = normalizedPage;
-        pageSize = normalizedPageSize;
+        var (page, pageSize) = PagingGuard.Normalize(q.EffectivePage, q.PageSize, 200);
 
         var query = _masterRep.AsQueryable()
             .WhereIF(q.CompanyRefId.HasValue, x => x.CompanyRefId == q.CompanyRefId!.Value)
