@@ -53,7 +53,7 @@ public class AdoS0CustomersController : ControllerBase
     {
         if (await _rep.IsAnyAsync(x => x.FactoryRefId == dto.FactoryRefId && x.Cust == dto.Cust))
         {
-            return AdoS0ApiErrors.Conflict("S02001", "客户编码已存在");
+            return AdoS0ApiErrors.Conflict(AdoS0ErrorCodes.CustomerCodeExists, "客户编码已存在");
         }
 
         var now = DateTime.Now;
@@ -95,7 +95,7 @@ public class AdoS0CustomersController : ControllerBase
 
         if (await _rep.IsAnyAsync(x => x.Id != id && x.FactoryRefId == dto.FactoryRefId && x.Cust == dto.Cust))
         {
-            return AdoS0ApiErrors.Conflict("S02001", "客户编码已存在");
+            return AdoS0ApiErrors.Conflict(AdoS0ErrorCodes.CustomerCodeExists, "客户编码已存在");
         }
 
         entity.CompanyRefId = dto.CompanyRefId;

@@ -68,10 +68,9 @@ public class AdoS0MaterialsController : ControllerBase
             x.CompanyRefId == dto.CompanyRefId && x.FactoryRefId == dto.FactoryRefId
             && x.ItemNum == dto.ItemNum);
         if (dup)
-            return AdoS0ApiErrors.Conflict("S02002", "物料编码已存在");
+            return AdoS0ApiErrors.Conflict(AdoS0ErrorCodes.MaterialCodeExists, "物料编码已存在");
 
-        var utcNow = DateTime.Now;
-        var entity = MapDtoToNewEntity(dto, utcNow);
+        var entity = MapDtoToNewEntity(dto, DateTime.Now);
         entity.Status = ResolveStatus(dto);
         await _rep.AsInsertable(entity).ExecuteReturnEntityAsync();
         return Ok(entity);
@@ -88,7 +87,7 @@ public class AdoS0MaterialsController : ControllerBase
             x.Id != id && x.CompanyRefId == dto.CompanyRefId && x.FactoryRefId == dto.FactoryRefId
             && x.ItemNum == dto.ItemNum);
         if (dup)
-            return AdoS0ApiErrors.Conflict("S02002", "物料编码已存在");
+            return AdoS0ApiErrors.Conflict(AdoS0ErrorCodes.MaterialCodeExists, "物料编码已存在");
 
         ApplyDtoToEntity(entity, dto);
         entity.Status = ResolveStatus(dto);

@@ -63,7 +63,6 @@ public class AdoS0OrderPriorityRulesController : ControllerBase
     [HttpPost]
     public async Task<IActionResult> CreateAsync([FromBody] AdoS0PriorityCodeUpsertDto dto)
     {
-        var utcNow = DateTime.Now;
         var entity = new AdoS0PriorityCode
         {
             CompanyRefId = dto.CompanyRefId,
@@ -81,7 +80,7 @@ public class AdoS0OrderPriorityRulesController : ControllerBase
             ValueId = dto.ValueId,
             IsActive = dto.IsActive,
             CreateUser = dto.CreateUser,
-            CreateTime = utcNow,
+            CreateTime = DateTime.Now,
             UpdateUser = dto.UpdateUser,
             UpdateTime = null
         };

@@ -30,7 +30,7 @@ public class AdoS0SubstituteSchemesController : ControllerBase
             .WhereIF(q.CompanyId.HasValue, x => x.CompanyId == q.CompanyId!.Value)
             .WhereIF(q.FactoryId.HasValue, x => x.FactoryId == q.FactoryId!.Value)
             .WhereIF(!string.IsNullOrWhiteSpace(q.SubstituteCode), x => x.SubstituteCode != null && x.SubstituteCode.Contains(q.SubstituteCode!))
-            .WhereIF(true, x => x.IsDeleted == null || x.IsDeleted == 0);
+            .Where(x => x.IsDeleted == null || x.IsDeleted == 0);
         var total = await query.CountAsync();
         var items = await query.OrderByDescending(x => x.CreateTime)
             .Skip((q.Page - 1) * q.PageSize).Take(q.PageSize).ToListAsync();

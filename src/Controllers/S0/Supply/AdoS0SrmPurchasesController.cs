@@ -114,9 +114,9 @@ public class AdoS0SrmPurchasesController : ControllerBase
     private async Task<IActionResult?> ValidateReferencesAsync(long icitemId, long supplierId)
     {
         if (!await _itemRep.IsAnyAsync(x => x.Id == icitemId))
-            return AdoS0ApiErrors.InvalidReference("S03007", "物料主数据引用无效");
+            return AdoS0ApiErrors.InvalidReference(AdoS0ErrorCodes.MaterialReferenceInvalid, "物料主数据引用无效");
         if (!await _suppRep.IsAnyAsync(x => x.Id == supplierId))
-            return AdoS0ApiErrors.InvalidReference("S01003", "供应商主数据引用无效");
+            return AdoS0ApiErrors.InvalidReference(AdoS0ErrorCodes.InvalidReference, "供应商主数据引用无效");
         return null;
     }
 
@@ -177,12 +177,8 @@ public class AdoS0SrmPurchasesController : ControllerBase
             sp.Model = it?.Descr1;
             sp.Unit = it?.UM;
             sp.ItemTypeLabel = string.IsNullOrWhiteSpace(it?.ItemType) ? "原材料" : it!.ItemType;
-            var code = sp.MaterialCode ?? "";
-            var name = sp.IcitemName ?? "";
-            sp.Icitem = code + name;
-            var supplierName = sp.SupplierName ?? "";
-            var supplierNumber = sp.SupplierNumber ?? "";
-            sp.Supplier = supplierName + supplierNumber;
+            sp.Icitem = (sp.MaterialCode ?? "") + (sp.IcitemName ?? "");
+            sp.Supplier = (sp.SupplierName ?? "") + (sp.SupplierNumber ?? "");
         }
     }
 }

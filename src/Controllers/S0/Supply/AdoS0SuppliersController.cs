@@ -31,7 +31,7 @@ public class AdoS0SuppliersController : ControllerBase
     [HttpGet]
     public async Task<IActionResult> GetPagedAsync([FromQuery] AdoS0SuppMasterQueryDto q)
     {
-        // P1：分页边界约束（单次响应上限 200）
+        // 分页边界约束（单次响应上限 200）
         (q.Page, q.PageSize) = PagingGuard.Normalize(q.Page, q.PageSize, 200);
 
         var baseQuery = _rep.AsQueryable()
@@ -100,7 +100,7 @@ public class AdoS0SuppliersController : ControllerBase
         // 唯一性：工厂 + 供应商编码（Supper PK）
         if (await _rep.IsAnyAsync(x => x.FactoryRefId == dto.FactoryRefId && x.Supp == dto.Supp))
         {
-            return AdoS0ApiErrors.Conflict("S02004", "供应商编码已存在");
+            return AdoS0ApiErrors.Conflict(AdoS0ErrorCodes.SupplierCodeExists, "供应商编码已存在");
         }
 
         var now = DateTime.Now;
@@ -145,7 +145,7 @@ public class AdoS0SuppliersController : ControllerBase
         // 唯一性：工厂 + 供应商编码（排除自身）
         if (await _rep.IsAnyAsync(x => x.Id != id && x.FactoryRefId == dto.FactoryRefId && x.Supp == dto.Supp))
         {
-            return AdoS0ApiErrors.Conflict("S02004", "供应商编码已存在");
+            return AdoS0ApiErrors.Conflict(AdoS0ErrorCodes.SupplierCodeExists, "供应商编码已存在");
         }
 
         entity.CompanyRefId = dto.CompanyRefId;

@@ -48,7 +48,7 @@ public class AdoS0CostCentersController : ControllerBase
     public async Task<IActionResult> CreateAsync([FromBody] AdoS0CostCtrUpsertDto dto)
     {
         if (await _rep.IsAnyAsync(x => x.FactoryRefId == dto.FactoryRefId && x.CostCtr == dto.CostCtr))
-            return AdoS0ApiErrors.Conflict("S04003", "成本中心编码已存在");
+            return AdoS0ApiErrors.Conflict(AdoS0ErrorCodes.CostCtrCodeExists, "成本中心编码已存在");
 
         var entity = new AdoS0CostCtrMaster
         {
@@ -73,7 +73,7 @@ public class AdoS0CostCentersController : ControllerBase
         if (entity == null) return NotFound();
 
         if (await _rep.IsAnyAsync(x => x.Id != id && x.FactoryRefId == dto.FactoryRefId && x.CostCtr == dto.CostCtr))
-            return AdoS0ApiErrors.Conflict("S04003", "成本中心编码已存在");
+            return AdoS0ApiErrors.Conflict(AdoS0ErrorCodes.CostCtrCodeExists, "成本中心编码已存在");
 
         entity.CompanyRefId = dto.CompanyRefId;
         entity.FactoryRefId = dto.FactoryRefId;

@@ -49,7 +49,7 @@ public class AdoS0DepartmentsController : ControllerBase
     public async Task<IActionResult> CreateAsync([FromBody] AdoS0DepartmentUpsertDto dto)
     {
         if (await _rep.IsAnyAsync(x => x.FactoryRefId == dto.FactoryRefId && x.Department == dto.Department))
-            return AdoS0ApiErrors.Conflict("S04001", "部门编码已存在");
+            return AdoS0ApiErrors.Conflict(AdoS0ErrorCodes.DepartmentCodeExists, "部门编码已存在");
 
         var entity = new AdoS0DepartmentMaster
         {
@@ -73,7 +73,7 @@ public class AdoS0DepartmentsController : ControllerBase
         if (entity == null) return NotFound();
 
         if (await _rep.IsAnyAsync(x => x.Id != id && x.FactoryRefId == dto.FactoryRefId && x.Department == dto.Department))
-            return AdoS0ApiErrors.Conflict("S04001", "部门编码已存在");
+            return AdoS0ApiErrors.Conflict(AdoS0ErrorCodes.DepartmentCodeExists, "部门编码已存在");
 
         entity.CompanyRefId = dto.CompanyRefId;
         entity.FactoryRefId = dto.FactoryRefId;

@@ -1,4 +1,3 @@
-using System.Linq.Expressions;
 using Admin.NET.Core;
 using Admin.NET.Plugin.DradaVo.Dto.S0.Warehouse;
 using Admin.NET.Plugin.DradaVo.Entity.S0.Warehouse;
@@ -9,7 +8,7 @@ using SqlSugar;
 
 namespace Admin.NET.Plugin.DradaVo.Controllers.S0.Warehouse;
 
-/// <summary>API-S0-EMP-06 职责类型管理</summary>
+/// <summary>职责类型管理</summary>
 [ApiController]
 [Route("api/s0/warehouse/emp-work-duties")]
 [NonUnify]

@@ -1,4 +1,3 @@
-using System.Linq.Expressions;
 using Admin.NET.Core;
 using Admin.NET.Plugin.DradaVo.Dto.S0.Warehouse;
 using Admin.NET.Plugin.DradaVo.Entity.S0.Warehouse;
@@ -9,7 +8,7 @@ using SqlSugar;
 
 namespace Admin.NET.Plugin.DradaVo.Controllers.S0.Warehouse;
 
-/// <summary>API-S0-EMP-01 员工管理</summary>
+/// <summary>员工管理</summary>
 [ApiController]
 [Route("api/s0/warehouse/employees")]
 [NonUnify]
@@ -55,7 +54,7 @@ public class AdoS0EmployeesController : ControllerBase
     public async Task<IActionResult> CreateAsync([FromBody] AdoS0EmployeeUpsertDto dto)
     {
         if (await _rep.IsAnyAsync(x => x.FactoryRefId == dto.FactoryRefId && x.Employee == dto.Employee))
-            return AdoS0ApiErrors.Conflict("S04002", "员工编码已存在");
+            return AdoS0ApiErrors.Conflict(AdoS0ErrorCodes.EmployeeCodeExists, "员工编码已存在");
         var entity = MapToEntity(dto);
         entity.CreateTime = DateTime.Now;
         await _rep.AsInsertable(entity).ExecuteReturnEntityAsync();
@@ -68,7 +67,7 @@ public class AdoS0EmployeesController : ControllerBase
         var entity = await _rep.GetByIdAsync(id);
         if (entity == null) return NotFound();
         if (await _rep.IsAnyAsync(x => x.Id != id && x.FactoryRefId == dto.FactoryRefId && x.Employee == dto.Employee))
-            return AdoS0ApiErrors.Conflict("S04002", "员工编码已存在");
+            return AdoS0ApiErrors.Conflict(AdoS0ErrorCodes.EmployeeCodeExists, "员工编码已存在");
         entity.CompanyRefId = dto.CompanyRefId;
         entity.FactoryRefId = dto.FactoryRefId;
         entity.DomainCode = dto.DomainCode ?? string.Empty;

@@ -61,7 +61,7 @@ public class AdoS0ItemPacksController : ControllerBase {
     public async Task<IActionResult> CreateAsync([FromBody] AdoS0ItemPackUpsertDto dto) {
         if (await _rep.IsAnyAsync(x => x.FactoryRefId == dto.FactoryRefId &&
                                        x.ItemNum == dto.ItemNum)) {
-            return AdoS0ApiErrors.Conflict("S04010", "物料包装规格已存在");
+            return AdoS0ApiErrors.Conflict(AdoS0ErrorCodes.ItemPackCodeExists, "物料包装规格已存在");
         }
 
         var entity = new AdoS0ItemPackMaster {
@@ -100,7 +100,7 @@ public class AdoS0ItemPacksController : ControllerBase {
 
         if (await _rep.IsAnyAsync(x => x.Id != id && x.FactoryRefId == dto.FactoryRefId &&
                                        x.ItemNum == dto.ItemNum)) {
-            return AdoS0ApiErrors.Conflict("S04010", "物料包装规格已存在");
+            return AdoS0ApiErrors.Conflict(AdoS0ErrorCodes.ItemPackCodeExists, "物料包装规格已存在");
         }
 
         entity.CompanyRefId = dto.CompanyRefId;

@@ -62,7 +62,7 @@ public class AdoS0LabelTypesController : ControllerBase {
     public async Task<IActionResult> CreateAsync([FromBody] AdoS0LabelTypeUpsertDto dto) {
         if (await _rep.IsAnyAsync(x => x.FactoryRefId == dto.FactoryRefId &&
                                        x.BarType == dto.BarType)) {
-            return AdoS0ApiErrors.Conflict("S04007", "标签类型编码已存在");
+            return AdoS0ApiErrors.Conflict(AdoS0ErrorCodes.LabelTypeCodeExists, "标签类型编码已存在");
         }
 
         var entity = new AdoS0BarCodeType {
@@ -91,7 +91,7 @@ public class AdoS0LabelTypesController : ControllerBase {
 
         if (await _rep.IsAnyAsync(x => x.Id != id && x.FactoryRefId == dto.FactoryRefId &&
                                        x.BarType == dto.BarType)) {
-            return AdoS0ApiErrors.Conflict("S04007", "标签类型编码已存在");
+            return AdoS0ApiErrors.Conflict(AdoS0ErrorCodes.LabelTypeCodeExists, "标签类型编码已存在");
         }
 
         entity.CompanyRefId = dto.CompanyRefId;

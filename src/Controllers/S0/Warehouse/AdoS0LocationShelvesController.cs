@@ -7,7 +7,7 @@ using Microsoft.AspNetCore.Mvc;
 
 namespace Admin.NET.Plugin.DradaVo.Controllers.S0.Warehouse;
 
-/// <summary>库位层/货架主档（S01004，库位-货架变更）。</summary>
+/// <summary>库位层/货架主档（库位-货架变更）。</summary>
 [NonUnify]
 [ApiController]
 [Route("api/s0/warehouse/location-shelves")]
@@ -58,7 +58,7 @@ public class AdoS0LocationShelvesController : ControllerBase
 		var exists = await _rep.IsAnyAsync(x => x.FactoryRefId == dto.FactoryRefId
 			&& x.Location == dto.Location && x.InvShelf == dto.InvShelf);
 		if (exists)
-			return AdoS0ApiErrors.Conflict("S04005", "货架编码已存在");
+			return AdoS0ApiErrors.Conflict(AdoS0ErrorCodes.LocationShelfCodeExists, "货架编码已存在");
 		var entity = new AdoS0LocationShelfMaster
 		{
 			CompanyRefId   = dto.CompanyRefId,
@@ -83,7 +83,7 @@ public class AdoS0LocationShelvesController : ControllerBase
 		var dup = await _rep.IsAnyAsync(x => x.Id != id && x.FactoryRefId == dto.FactoryRefId
 			&& x.Location == dto.Location && x.InvShelf == dto.InvShelf);
 		if (dup)
-			return AdoS0ApiErrors.Conflict("S04005", "货架编码已存在");
+			return AdoS0ApiErrors.Conflict(AdoS0ErrorCodes.LocationShelfCodeExists, "货架编码已存在");
 		entity.CompanyRefId = dto.CompanyRefId;
 		entity.FactoryRefId = dto.FactoryRefId;
 		entity.DomainCode   = dto.DomainCode ?? string.Empty;

@@ -63,7 +63,7 @@ public class AdoS0LocationsController : ControllerBase {
     public async Task<IActionResult> CreateAsync([FromBody] AdoS0LocationUpsertDto dto) {
         if (await _rep.IsAnyAsync(x => x.FactoryRefId == dto.FactoryRefId &&
                                        x.Location == dto.Location)) {
-            return AdoS0ApiErrors.Conflict("S04004", "库位编码已存在");
+            return AdoS0ApiErrors.Conflict(AdoS0ErrorCodes.LocationCodeExists, "库位编码已存在");
         }
 
         var entity = new AdoS0LocationMaster {
@@ -95,7 +95,7 @@ public class AdoS0LocationsController : ControllerBase {
 
         if (await _rep.IsAnyAsync(x => x.Id != id && x.FactoryRefId == dto.FactoryRefId &&
                                        x.Location == dto.Location)) {
-            return AdoS0ApiErrors.Conflict("S04004", "库位编码已存在");
+            return AdoS0ApiErrors.Conflict(AdoS0ErrorCodes.LocationCodeExists, "库位编码已存在");
         }
 
         entity.CompanyRefId = dto.CompanyRefId;

@@ -7,7 +7,7 @@ using Microsoft.AspNetCore.Mvc;
 
 namespace Admin.NET.Plugin.DradaVo.Controllers.S0.Warehouse;
 
-/// <summary>单号编号控制档（S01004，上架作业区域参数维护）。</summary>
+/// <summary>单号编号控制档（上架作业区域参数维护）。</summary>
 [NonUnify]
 [ApiController]
 [Route("api/s0/warehouse/nbr-controls")]
@@ -44,7 +44,7 @@ public class AdoS0NbrControlsController : ControllerBase
 	{
 		var exists = await _rep.IsAnyAsync(x => x.FactoryRefId == dto.FactoryRefId && x.NbrType == dto.NbrType);
 		if (exists)
-			return AdoS0ApiErrors.Conflict("S04009", "单号类型编码已存在");
+			return AdoS0ApiErrors.Conflict(AdoS0ErrorCodes.NbrControlCodeExists, "单号类型编码已存在");
 		var entity = new AdoS0NbrControl
 		{
 			CompanyRefId  = dto.CompanyRefId,
@@ -77,7 +77,7 @@ public class AdoS0NbrControlsController : ControllerBase
 		if (entity == null) return NotFound();
 		var dup = await _rep.IsAnyAsync(x => x.Id != id && x.FactoryRefId == dto.FactoryRefId && x.NbrType == dto.NbrType);
 		if (dup)
-			return AdoS0ApiErrors.Conflict("S04009", "单号类型编码已存在");
+			return AdoS0ApiErrors.Conflict(AdoS0ErrorCodes.NbrControlCodeExists, "单号类型编码已存在");
 		entity.CompanyRefId  = dto.CompanyRefId;
 		entity.FactoryRefId  = dto.FactoryRefId;
 		entity.DomainCode    = dto.DomainCode ?? string.Empty;

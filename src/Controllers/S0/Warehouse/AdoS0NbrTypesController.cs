@@ -66,7 +66,7 @@ public class AdoS0NbrTypesController : ControllerBase
     public async Task<IActionResult> CreateAsync([FromBody] AdoS0NbrTypeUpsertDto dto)
     {
         if (await _rep.IsAnyAsync(x => x.FactoryRefId == dto.FactoryRefId && x.NbrType == dto.NbrType))
-            return AdoS0ApiErrors.Conflict("S04008", "单号类型编码已存在");
+            return AdoS0ApiErrors.Conflict(AdoS0ErrorCodes.NbrTypeCodeExists, "单号类型编码已存在");
 
         var entity = new AdoS0NbrTypeMaster
         {
@@ -91,7 +91,7 @@ public class AdoS0NbrTypesController : ControllerBase
         var entity = await _rep.GetByIdAsync(id);
         if (entity == null) return NotFound();
         if (await _rep.IsAnyAsync(x => x.Id != id && x.FactoryRefId == dto.FactoryRefId && x.NbrType == dto.NbrType))
-            return AdoS0ApiErrors.Conflict("S04008", "单号类型编码已存在");
+            return AdoS0ApiErrors.Conflict(AdoS0ErrorCodes.NbrTypeCodeExists, "单号类型编码已存在");
 
         entity.CompanyRefId = dto.CompanyRefId;
         entity.FactoryRefId = dto.FactoryRefId;
