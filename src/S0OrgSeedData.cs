@@ -3,7 +3,7 @@ using Admin.NET.Core;
 namespace Admin.NET.Plugin.DradaVo;
 
 /// <summary>
-/// S0 组织架构种子数据（S0-01）
+/// S0 组织架构种子数据
 ///
 /// - 示范公司（Code=S0-C001）挂在租户根组织下
 /// - 工厂用 SysOrg（Type=501）表达，挂在示范公司下

@@ -173,8 +173,6 @@ public class SysMenuSeedData : ISqlSugarEntitySeedData<SysMenu>
             Remark = "DradaVo 主菜单（规划项，叶子为占位页）"
         });
 
-        // This is the same list as `list`, not a copy; the root menu added above stays first.
-        var menu = list;
         // Counts modules from 1, so the first module (S0) gets modId 1321000001000 and the
         // sixteenth (M16) gets 1321000016000.
         var modNum = 0;
@@ -182,7 +180,7 @@ public class SysMenuSeedData : ISqlSugarEntitySeedData<SysMenu>
         // therefore global positions: S0 leaves are 1 and 2, and S1 leaves are 3, 4 and 5.
         // Inserting or removing a leaf in an earlier module shifts every later Id and breaks the
         // hard-coded Pids 1322000000001, 1322000000003 and 1322000000004 used further down.
-        long leafInModule = 0;
+        long leafNum = 0;
 
         foreach (var mod in ModuleDefinitions)
         {
@@ -197,7 +195,7 @@ public class SysMenuSeedData : ISqlSugarEntitySeedData<SysMenu>
 
             // Module directories sort 261 to 276, after the root (250) and the smart-ops entries
             // (251, 252).
-            menu.Add(new SysMenu
+            list.Add(new SysMenu
             {
                 Id = modId,
                 Pid = DradavoRootId,
@@ -219,7 +217,7 @@ public class SysMenuSeedData : ISqlSugarEntitySeedData<SysMenu>
             var localLeaf = 0;
             foreach (var leaf in mod.Leaves)
             {
-                leafInModule++;
+                leafNum++;
                 localLeaf++;
                 // A directory leaf always gets Layout and the Dir type, so any ComponentOverrides
                 // entry for the same key has no effect.
@@ -242,9 +240,9 @@ public class SysMenuSeedData : ISqlSugarEntitySeedData<SysMenu>
                 // Leaf Ids run 1322000000001 to 1322000000070 for the 70 leaves defined above. The
                 // S1 document pages use 1322000000101 and up in the same band, so the leaf count
                 // must stay below 101 or the Ids collide.
-                menu.Add(new SysMenu
+                list.Add(new SysMenu
                 {
-                    Id = 1322000000000 + leafInModule,
+                    Id = 1322000000000 + leafNum,
                     Pid = modId,
                     Title = leaf.LeafTitle,
                     Path = path,
@@ -264,35 +262,35 @@ public class SysMenuSeedData : ISqlSugarEntitySeedData<SysMenu>
         // under leaf Ids created in the loop above.
         foreach (var menuItem in BuildDradavoSmartOpsSeedMenus(seedTime))
         {
-            menu.Add(menuItem);
+            list.Add(menuItem);
         }
 
         foreach (var s0Sales in BuildS0SalesMenus(seedTime))
         {
-            menu.Add(s0Sales);
+            list.Add(s0Sales);
         }
 
         foreach (var s0Supply in BuildS0SupplyMenus(seedTime))
         {
-            menu.Add(s0Supply);
+            list.Add(s0Supply);
         }
 
         foreach (var s0Mfg in BuildS0ManufacturingMenus(seedTime))
         {
-            menu.Add(s0Mfg);
+            list.Add(s0Mfg);
         }
 
         foreach (var s0Wh in BuildS0WarehouseMenus(seedTime))
         {
-            menu.Add(s0Wh);
+            list.Add(s0Wh);
         }
 
         foreach (var s1Om in BuildS1OrderWorkOrderMenus(seedTime))
         {
-            menu.Add(s1Om);
+            list.Add(s1Om);
         }
 
-        return menu;
+        return list;
     }
 
     /// <summary>
@@ -374,7 +372,7 @@ public class SysMenuSeedData : ISqlSugarEntitySeedData<SysMenu>
     /// Leaves without an override fall back to the shared placeholder page "/dradavo/planning/index".
     /// </summary>
     private static string ResolveComponent(string modCode, int leafIndex) =>
-        ComponentOverrides.TryGetValue((modCode, leafIndex), out var override_) ? override_ : "/dradavo/planning/index";
+        ComponentOverrides.TryGetValue((modCode, leafIndex), out var component) ? component : "/dradavo/planning/index";
 
     /// <summary>
     /// 备注格式：[模块|优先级|天数人天] 描述 | 备注。
@@ -488,7 +486,7 @@ public class SysMenuSeedData : ISqlSugarEntitySeedData<SysMenu>
         };
 
         // —— 子菜单：17 个维护页面
-        (long Off, string Path, string Name, string Title, string Component, int Order)[] s020Children =
+        (long Off, string Path, string Name, string Title, string Component, int Order)[] manufacturingChildren =
         [
             ( 1, "/dradavo/s0/manufacturing/standard-bom",      "dradavoS0MfgStandardBom",      "标准 BOM",        "/dradavo/s0/manufacturing/StandardBomManagement",       10),
             ( 2, "/dradavo/s0/manufacturing/standard-operation","dradavoS0MfgStandardOperation", "标准工序",        "/dradavo/s0/manufacturing/StandardProcessList",         20),
@@ -511,7 +509,7 @@ public class SysMenuSeedData : ISqlSugarEntitySeedData<SysMenu>
 
         // Each entry becomes Id = 1329003000000 + Off (offsets 1 to 17), all with the document
         // icon and an "S0 " + title remark.
-        foreach (var child in s020Children)
+        foreach (var child in manufacturingChildren)
         {
             // Display order comes from the Order column (10 to 170), not from Off.
             yield return new SysMenu
@@ -624,7 +622,7 @@ public class SysMenuSeedData : ISqlSugarEntitySeedData<SysMenu>
             Remark = "S0 仓储建模"
         };
 
-        (long Off, string Path, string Name, string Title, string Component, int Order)[] s030Children =
+        (long Off, string Path, string Name, string Title, string Component, int Order)[] warehouseChildren =
         [
             ( 1, "/dradavo/s0/warehouse/department",          "dradavoS0WhDepartment",       "部门维护",        "/dradavo/s0/warehouse/DepartmentList",         10),
             ( 2, "/dradavo/s0/warehouse/employee",            "dradavoS0WhEmployee",         "雇员列表",        "/dradavo/s0/warehouse/EmployeeList",           20),
@@ -642,7 +640,7 @@ public class SysMenuSeedData : ISqlSugarEntitySeedData<SysMenu>
 
         // Each child Id is 1329005000000 + Off, with Pid fixed to that directory Id. Display order
         // comes from the Order column (10 to 120).
-        foreach (var child in s030Children)
+        foreach (var child in warehouseChildren)
         {
             // All children share the document icon, and their remark is "S0 " + title.
             yield return new SysMenu

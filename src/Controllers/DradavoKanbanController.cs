@@ -179,20 +179,20 @@ LIMIT 20";
 
         try
         {
-            var wip = await _db.Queryable<AdoWorkOrder>()
+            var workOrderProducts = await _db.Queryable<AdoWorkOrder>()
                 .Where(x => x.Product != null && x.Product != "")
                 .Select(x => x.Product)
                 .Distinct()
                 .ToListAsync();
-            foreach (var p in wip.Where(s => !string.IsNullOrWhiteSpace(s)))
+            foreach (var p in workOrderProducts.Where(s => !string.IsNullOrWhiteSpace(s)))
                 products.Add(p!.Trim());
 
-            var wips = await _db.Queryable<AdoWorkOrder>()
+            var workCenters = await _db.Queryable<AdoWorkOrder>()
                 .Where(x => x.WorkCenter != null && x.WorkCenter != "")
                 .Select(x => x.WorkCenter)
                 .Distinct()
                 .ToListAsync();
-            foreach (var w in wips.Where(s => !string.IsNullOrWhiteSpace(s)))
+            foreach (var w in workCenters.Where(s => !string.IsNullOrWhiteSpace(s)))
                 lines.Add(w!.Trim());
         }
         catch { }

@@ -21,31 +21,31 @@ public static class AdoS0ApiErrors
 {
     private static readonly (string Prefix, string Code, string Message)[] DuplicateCodeMappings =
     {
-        ("/api/s0/sales/customers", "S02001", "客户编码已存在"),
-        ("/api/s0/sales/materials", "S02002", "物料编码已存在"),
-        ("/api/s0/supply/suppliers", "S02004", "供应商编码已存在"),
-        ("/api/s0/manufacturing/standard-operations", "S01004", "标准工序名称已存在"),
-        ("/api/s0/manufacturing/production-lines", "S01004", "生产线编码已存在"),
-        ("/api/s0/manufacturing/routings", "S01004", "工艺路线编码已存在"),
-        ("/api/s0/manufacturing/work-order-controls", "S01004", "工单控制参数编码已存在"),
-        ("/api/s0/manufacturing/person-skills", "S01004", "人员技能编码已存在"),
-        ("/api/s0/manufacturing/line-posts", "S01004", "线体岗位编码已存在"),
-        ("/api/s0/manufacturing/work-centers", "S01004", "工作中心编码已存在"),
-        ("/api/s0/manufacturing/preprocess-elements", "S01004", "前处理要素编码已存在"),
-        ("/api/s0/manufacturing/sop-file-types", "S01004", "SOP 文件类型编码已存在"),
-        ("/api/s0/manufacturing/sop-documents", "S01004", "SOP 文档编码已存在"),
-        ("/api/s0/warehouse/departments", "S04001", "部门编码已存在"),
-        ("/api/s0/warehouse/employees", "S04002", "员工编码已存在"),
-        ("/api/s0/warehouse/cost-centers", "S04003", "成本中心编码已存在"),
-        ("/api/s0/warehouse/locations", "S04004", "库位编码已存在"),
-        ("/api/s0/warehouse/location-shelves", "S04005", "货架编码已存在"),
-        ("/api/s0/warehouse/barcode-rules", "S04006", "条码规则已存在"),
-        ("/api/s0/warehouse/label-types", "S04007", "标签类型编码已存在"),
-        ("/api/s0/warehouse/nbr-types", "S04008", "单号类型编码已存在"),
-        ("/api/s0/warehouse/nbr-controls", "S04009", "单号规则编码已存在"),
-        ("/api/s0/warehouse/item-packs", "S04010", "物料包装规格已存在"),
-        ("/api/s0/warehouse/emp-work-duties", "S01004", "物料职责记录已存在"),
-        ("/api/s0/warehouse/task-assignments", "S04011", "任务指派记录已存在"),
+        ("/api/s0/sales/customers", AdoS0ErrorCodes.CustomerCodeExists, "客户编码已存在"),
+        ("/api/s0/sales/materials", AdoS0ErrorCodes.MaterialCodeExists, "物料编码已存在"),
+        ("/api/s0/supply/suppliers", AdoS0ErrorCodes.SupplierCodeExists, "供应商编码已存在"),
+        ("/api/s0/manufacturing/standard-operations", AdoS0ErrorCodes.DuplicateCode, "标准工序名称已存在"),
+        ("/api/s0/manufacturing/production-lines", AdoS0ErrorCodes.DuplicateCode, "生产线编码已存在"),
+        ("/api/s0/manufacturing/routings", AdoS0ErrorCodes.DuplicateCode, "工艺路线编码已存在"),
+        ("/api/s0/manufacturing/work-order-controls", AdoS0ErrorCodes.DuplicateCode, "工单控制参数编码已存在"),
+        ("/api/s0/manufacturing/person-skills", AdoS0ErrorCodes.DuplicateCode, "人员技能编码已存在"),
+        ("/api/s0/manufacturing/line-posts", AdoS0ErrorCodes.DuplicateCode, "线体岗位编码已存在"),
+        ("/api/s0/manufacturing/work-centers", AdoS0ErrorCodes.DuplicateCode, "工作中心编码已存在"),
+        ("/api/s0/manufacturing/preprocess-elements", AdoS0ErrorCodes.DuplicateCode, "前处理要素编码已存在"),
+        ("/api/s0/manufacturing/sop-file-types", AdoS0ErrorCodes.DuplicateCode, "SOP 文件类型编码已存在"),
+        ("/api/s0/manufacturing/sop-documents", AdoS0ErrorCodes.DuplicateCode, "SOP 文档编码已存在"),
+        ("/api/s0/warehouse/departments", AdoS0ErrorCodes.DepartmentCodeExists, "部门编码已存在"),
+        ("/api/s0/warehouse/employees", AdoS0ErrorCodes.EmployeeCodeExists, "员工编码已存在"),
+        ("/api/s0/warehouse/cost-centers", AdoS0ErrorCodes.CostCtrCodeExists, "成本中心编码已存在"),
+        ("/api/s0/warehouse/locations", AdoS0ErrorCodes.LocationCodeExists, "库位编码已存在"),
+        ("/api/s0/warehouse/location-shelves", AdoS0ErrorCodes.LocationShelfCodeExists, "货架编码已存在"),
+        ("/api/s0/warehouse/barcode-rules", AdoS0ErrorCodes.BarcodeRuleCodeExists, "条码规则已存在"),
+        ("/api/s0/warehouse/label-types", AdoS0ErrorCodes.LabelTypeCodeExists, "标签类型编码已存在"),
+        ("/api/s0/warehouse/nbr-types", AdoS0ErrorCodes.NbrTypeCodeExists, "单号类型编码已存在"),
+        ("/api/s0/warehouse/nbr-controls", AdoS0ErrorCodes.NbrControlCodeExists, "单号规则编码已存在"),
+        ("/api/s0/warehouse/item-packs", AdoS0ErrorCodes.ItemPackCodeExists, "物料包装规格已存在"),
+        ("/api/s0/warehouse/emp-work-duties", AdoS0ErrorCodes.DuplicateCode, "物料职责记录已存在"),
+        ("/api/s0/warehouse/task-assignments", AdoS0ErrorCodes.TaskAssignmentCodeExists, "任务指派记录已存在"),
     };
 
     public static bool IsS0Request(PathString path)
@@ -55,27 +55,27 @@ public static class AdoS0ApiErrors
 
     public static ObjectResult InvalidRequest(string message)
     {
-        return Create(400, "S01002", string.IsNullOrWhiteSpace(message) ? "请求参数非法" : message);
+        return Create(StatusCodes.Status400BadRequest, AdoS0ErrorCodes.InvalidRequest, string.IsNullOrWhiteSpace(message) ? "请求参数非法" : message);
     }
 
     public static ObjectResult InvalidReference(string code, string message)
     {
-        return Create(400, code, message);
+        return Create(StatusCodes.Status400BadRequest, code, message);
     }
 
     public static ObjectResult Conflict(string code, string message)
     {
-        return Create(409, code, message);
+        return Create(StatusCodes.Status409Conflict, code, message);
     }
 
     public static ObjectResult NotFound(string message = "记录不存在")
     {
-        return Create(404, "S01001", message);
+        return Create(StatusCodes.Status404NotFound, AdoS0ErrorCodes.RecordNotFound, message);
     }
 
     public static ObjectResult InternalServerError(string message = "系统繁忙，请稍后再试")
     {
-        return Create(500, "S01999", message);
+        return Create(StatusCodes.Status500InternalServerError, AdoS0ErrorCodes.InternalServerError, message);
     }
 
     public static IActionResult WrapResult(IActionResult result)
@@ -90,7 +90,7 @@ public static class AdoS0ApiErrors
             NotFoundResult => NotFound("记录不存在"),
             NotFoundObjectResult notFoundObjectResult => NotFound(ExtractMessage(notFoundObjectResult.Value) ?? "记录不存在"),
             BadRequestObjectResult badRequestObjectResult => WrapBadRequest(badRequestObjectResult),
-            ObjectResult objectResult when objectResult.StatusCode == 400 => WrapBadRequest(objectResult),
+            ObjectResult objectResult when objectResult.StatusCode == StatusCodes.Status400BadRequest => WrapBadRequest(objectResult),
             _ => result
         };
     }
@@ -118,7 +118,7 @@ public static class AdoS0ApiErrors
     {
         var message = ExtractMessage(result.Value) ?? "请求参数非法";
         var (code, normalizedMessage) = ResolveBadRequest(message);
-        return Create(400, code, normalizedMessage);
+        return Create(StatusCodes.Status400BadRequest, code, normalizedMessage);
     }
 
     private static (string Code, string Message) ResolveBadRequest(string message)
@@ -126,19 +126,19 @@ public static class AdoS0ApiErrors
         var normalized = message.Trim();
         return normalized switch
         {
-            "BOM 至少包含一行子项" => ("S03001", normalized),
-            "同一 BOM 下子项物料不能重复" => ("S03002", normalized),
-            "父项物料不能同时作为本子项出现" => ("S03003", normalized),
-            "数量分母不能为 0" => ("S03004", normalized),
-            "工艺路线至少包含一道工序" => ("S03005", normalized),
-            "存在无效的标准工序引用" => ("S03006", normalized),
-            "物料主数据引用无效" => ("S03007", normalized),
-            "前处理要素引用无效" => ("S03008", normalized),
-            "生产要素参数引用无效" => ("S03009", normalized),
-            "存在无效的生产要素参数引用" => ("S03009", normalized),
-            "存在无效的人员技能主数据引用" => ("S03010", normalized),
-            _ when normalized.Contains("引用无效", StringComparison.Ordinal) => ("S01003", normalized),
-            _ => ("S01002", normalized)
+            "BOM 至少包含一行子项" => (AdoS0ErrorCodes.BomItemRequired, normalized),
+            "同一 BOM 下子项物料不能重复" => (AdoS0ErrorCodes.BomItemDuplicate, normalized),
+            "父项物料不能同时作为本子项出现" => (AdoS0ErrorCodes.BomParentConflict, normalized),
+            "数量分母不能为 0" => (AdoS0ErrorCodes.BomQtyDenominatorZero, normalized),
+            "工艺路线至少包含一道工序" => (AdoS0ErrorCodes.RoutingOperationRequired, normalized),
+            "存在无效的标准工序引用" => (AdoS0ErrorCodes.StandardOperationReferenceInvalid, normalized),
+            "物料主数据引用无效" => (AdoS0ErrorCodes.MaterialReferenceInvalid, normalized),
+            "前处理要素引用无效" => (AdoS0ErrorCodes.PreprocessElementReferenceInvalid, normalized),
+            "生产要素参数引用无效" => (AdoS0ErrorCodes.ElementParamReferenceInvalid, normalized),
+            "存在无效的生产要素参数引用" => (AdoS0ErrorCodes.ElementParamReferenceInvalid, normalized),
+            "存在无效的人员技能主数据引用" => (AdoS0ErrorCodes.PersonSkillReferenceInvalid, normalized),
+            _ when normalized.Contains("引用无效", StringComparison.Ordinal) => (AdoS0ErrorCodes.InvalidReference, normalized),
+            _ => (AdoS0ErrorCodes.InvalidRequest, normalized)
         };
     }
 
@@ -153,7 +153,7 @@ public static class AdoS0ApiErrors
             }
         }
 
-        return ("S01004", "编码已存在");
+        return (AdoS0ErrorCodes.DuplicateCode, "编码已存在");
     }
 
     private static string? ExtractMessage(object? value)
@@ -271,7 +271,7 @@ public sealed class AdoS0ExceptionFilter : IAsyncExceptionFilter
             return Task.CompletedTask;
         }
 
-        if (result.StatusCode == 409)
+        if (result.StatusCode == StatusCodes.Status409Conflict)
         {
             _logger.LogWarning(context.Exception, "S0 duplicate conflict: {Path}", context.HttpContext.Request.Path);
         }

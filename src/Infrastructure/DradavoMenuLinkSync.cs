@@ -61,7 +61,7 @@ public static class DradavoMenuLinkSync
             return;
         }
 
-        // 2. 租户菜单 — 一次性 Select 既有 (TenantId, MenuId)，用 HashSet<ValueTuple<long,long>> 做内存去重
+        // 租户菜单 — 一次性 Select 既有 (TenantId, MenuId)，用 HashSet<ValueTuple<long,long>> 做内存去重
         var tenantIds = db.Queryable<SysTenant>().Select(t => t.Id).ToList();
         // With no tenants the method returns here, so the role links below are skipped as well.
         if (tenantIds.Count == 0) return;
@@ -93,7 +93,7 @@ public static class DradavoMenuLinkSync
             }
         if (tenantMenus.Count > 0) db.Insertable(tenantMenus).ExecuteCommand();
 
-        // 3. 角色菜单 — Admin 角色 + 任何已是 DRADAVO 接管的角色
+        // 角色菜单 — Admin 角色 + 任何已是 DRADAVO 接管的角色
         var roleIdsWithAnyDradavo = db.Queryable<SysRoleMenu>()
             .Where(rm => seedMenuIds.Contains(rm.MenuId))
             .Select(rm => rm.RoleId)
@@ -138,12 +138,9 @@ public static class DradavoMenuLinkSync
     /// </summary>
     private static void NormalizeMaterialSubstitutionMenu(ISqlSugarClient db)
     {
-        const long deprecatedMenuId = DeprecatedMaterialSubstitutionMenuId;
-        const long legacyMenuId = LegacyMaterialSubstitutionMenuId;
-
         // Only the listed columns are written. Other fields such as Pid and OrderNo keep their
         // stored values.
-        var fixedMenu = db.Queryable<SysMenu>().First(m => m.Id == legacyMenuId);
+        var fixedMenu = db.Queryable<SysMenu>().First(m => m.Id == LegacyMaterialSubstitutionMenuId);
         if (fixedMenu != null)
         {
             fixedMenu.Title = "物料替代";
@@ -163,14 +160,14 @@ public static class DradavoMenuLinkSync
 
         // If the duplicate menu is already gone, the deletes are skipped, so repeated startups do
         // nothing here.
-        if (!db.Queryable<SysMenu>().Any(m => m.Id == deprecatedMenuId)) return;
+        if (!db.Queryable<SysMenu>().Any(m => m.Id == DeprecatedMaterialSubstitutionMenuId)) return;
 
         // The user, role and tenant links are removed before the menu row itself, so no link is
         // left pointing at a deleted menu.
-        db.Deleteable<SysUserMenu>().Where(x => x.MenuId == deprecatedMenuId).ExecuteCommand();
-        db.Deleteable<SysRoleMenu>().Where(x => x.MenuId == deprecatedMenuId).ExecuteCommand();
-        db.Deleteable<SysTenantMenu>().Where(x => x.MenuId == deprecatedMenuId).ExecuteCommand();
-        db.Deleteable<SysMenu>().Where(x => x.Id == deprecatedMenuId).ExecuteCommand();
+        db.Deleteable<SysUserMenu>().Where(x => x.MenuId == DeprecatedMaterialSubstitutionMenuId).ExecuteCommand();
+        db.Deleteable<SysRoleMenu>().Where(x => x.MenuId == DeprecatedMaterialSubstitutionMenuId).ExecuteCommand();
+        db.Deleteable<SysTenantMenu>().Where(x => x.MenuId == DeprecatedMaterialSubstitutionMenuId).ExecuteCommand();
+        db.Deleteable<SysMenu>().Where(x => x.Id == DeprecatedMaterialSubstitutionMenuId).ExecuteCommand();
     }
 
     /// <summary>

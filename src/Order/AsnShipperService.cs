@@ -6,7 +6,6 @@ using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using SqlSugar;
 using System.ComponentModel;
-using System.Linq.Expressions;
 
 namespace Admin.NET.Plugin.DradaVo.Order;
 
@@ -106,7 +105,7 @@ LEFT JOIN DepartmentMaster b
             master.RecID,
             master.Id,
             master.OrdNbr,
-            SoldTo = master.SoldTo,
+            master.SoldTo,
             master.Department,
             ShipDate = master.ShipDate?.ToString("yyyy-MM-dd"),
             master.Status,
@@ -214,24 +213,24 @@ LEFT JOIN DepartmentMaster b
             var d = details[i];
             var line = d.Line ?? (i + 1);
 
-            if (d.RecID != null && d.RecID > 0 && existingMap.TryGetValue(d.RecID.Value, out var ex))
+            if (d.RecID != null && d.RecID > 0 && existingMap.TryGetValue(d.RecID.Value, out var exist))
             {
-                ex.Line = line;
-                ex.OrdNbr = d.OrdNbr;
-                ex.OrdLine = d.OrdLine;
-                ex.ContainerItem = d.ContainerItem;
-                ex.Descr = d.Descr;
-                ex.UM = d.UM;
-                ex.Location = d.Location;
-                ex.LotSerial = d.LotSerial;
-                ex.QtyToShip = d.QtyToShip;
-                ex.PickingQty = d.PickingQty;
-                ex.RealQty = d.RealQty;
-                ex.Status = d.Status;
-                ex.Remark = d.Remark;
-                ex.UpdateUser = user;
-                ex.UpdateTime = now;
-                await _detailRep.UpdateAsync(ex);
+                exist.Line = line;
+                exist.OrdNbr = d.OrdNbr;
+                exist.OrdLine = d.OrdLine;
+                exist.ContainerItem = d.ContainerItem;
+                exist.Descr = d.Descr;
+                exist.UM = d.UM;
+                exist.Location = d.Location;
+                exist.LotSerial = d.LotSerial;
+                exist.QtyToShip = d.QtyToShip;
+                exist.PickingQty = d.PickingQty;
+                exist.RealQty = d.RealQty;
+                exist.Status = d.Status;
+                exist.Remark = d.Remark;
+                exist.UpdateUser = user;
+                exist.UpdateTime = now;
+                await _detailRep.UpdateAsync(exist);
             }
             else
             {

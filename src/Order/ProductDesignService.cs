@@ -270,13 +270,13 @@ public class ProductDesignService : IDynamicApiController, ITransient
         if (items.Any(x => x.Id is null))
             throw Oops.Oh("BOM 每行必须包含 Id（已保存行为正数，新行请使用负数临时 Id）");
 
-        var ordered2 = ProductDesignService.OrderBomsForSave(items);
+        var ordered = OrderBomsForSave(items);
         var idxBom = 0;
-        foreach (var row in ordered2)
+        foreach (var row in ordered)
         {
             idxBom++;
             var seq = row.Seq ?? idxBom;
-            var parentId = ProductDesignService.ResolveBomParentId(row.ParentBomId, tempMap);
+            var parentId = ResolveBomParentId(row.ParentBomId, tempMap);
 
             if (row.Id is > 0 && existingById.TryGetValue(row.Id.Value, out var bom))
             {

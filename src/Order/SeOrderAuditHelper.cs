@@ -19,8 +19,7 @@ internal static class SeOrderAuditHelper
 
     public static string SnapshotOrderJson(SeOrder o)
     {
-        var dict = OrderToFlat(o);
-        return JsonSerializer.Serialize(dict, JsonOpt);
+        return JsonSerializer.Serialize(OrderToFlat(o), JsonOpt);
     }
 
     public static string SnapshotEntriesJson(IEnumerable<SeOrderEntry> entries)
@@ -159,7 +158,7 @@ internal static class SeOrderAuditHelper
 
     private static Dictionary<string, string?> EntryToFlat(SeOrderEntry e)
     {
-        var d = new Dictionary<string, string?>
+        return new Dictionary<string, string?>
         {
             ["明细Id"] = e.Id.ToString(),
             ["行号"] = e.EntrySeq?.ToString(),
@@ -182,6 +181,5 @@ internal static class SeOrderAuditHelper
             },
             ["交付数量"] = e.DeliverCount?.ToString("0.######"),
         };
-        return d;
     }
 }

@@ -174,8 +174,7 @@ LEFT JOIN ASNBOLShipperDetail c ON b.ItemNum = c.ContainerItem
             if (input.RecID == null || input.RecID == 0)
             {
                 // 新增 — 计算下一个 RecID
-                var maxPlanIdResult = await _db.Ado.GetIntAsync("SELECT IFNULL(MAX(RecID), 0) FROM ShippingPlan");
-                var nextPlanId = maxPlanIdResult + 1;
+                var nextPlanId = await _db.Ado.GetIntAsync("SELECT IFNULL(MAX(RecID), 0) FROM ShippingPlan") + 1;
 
                 var plan = new ShippingPlan
                 {
@@ -252,8 +251,7 @@ LEFT JOIN ASNBOLShipperDetail c ON b.ItemNum = c.ContainerItem
         var inputIds = new HashSet<int>(details.Where(d => d.RecID != null && d.RecID > 0).Select(d => d.RecID!.Value));
 
         // 查询最大 RecID 用于新增明细
-        var maxDetailIdResult = await _db.Ado.GetIntAsync("SELECT IFNULL(MAX(RecID), 0) FROM ShippingPlanDetail");
-        var nextDetailId = maxDetailIdResult + 1;
+        var nextDetailId = await _db.Ado.GetIntAsync("SELECT IFNULL(MAX(RecID), 0) FROM ShippingPlanDetail") + 1;
 
         // 处理新增和更新
         foreach (var d in details)
@@ -358,10 +356,9 @@ LEFT JOIN ASNBOLShipperDetail c ON b.ItemNum = c.ContainerItem
     {
         var orgNo = "";
         var account = _userManager.Account ?? "system";
-        var ids = input.Ids;
         await _db.Ado.ExecuteCommandAsync(
             "CALL pr_WMS_AutoCreateShipper(@OrgNo, @Account, @Ids)",
-            new[] { new SugarParameter("@OrgNo", orgNo), new SugarParameter("@Account", account), new SugarParameter("@Ids", ids) });
+            new[] { new SugarParameter("@OrgNo", orgNo), new SugarParameter("@Account", account), new SugarParameter("@Ids", input.Ids) });
 
         return new { message = "销售出库执行成功" };
     }
