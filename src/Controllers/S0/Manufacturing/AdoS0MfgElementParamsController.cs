@@ -23,7 +23,7 @@ public class AdoS0MfgElementParamsController : ControllerBase
     [HttpGet]
     public async Task<IActionResult> GetPagedAsync([FromQuery] AdoS0DevMonitorQueryDto q)
     {
-        (int page, int pageSize) = Infrastructure.PagingGuard.Normalize(q.Page, q.PageSize);
+        (int page, int pageSize) = PagingGuard.Normalize(q.Page, q.PageSize);
         var domain = q.Domain.Trim();
         var query = _rep.AsQueryable()
             .WhereIF(!string.IsNullOrWhiteSpace(q.Keyword), x =>
