@@ -25,7 +25,7 @@ public class AdoS0SubstituteSchemesController : ControllerBase
     [HttpGet]
     public async Task<IActionResult> GetPagedAsync([FromQuery] AdoS0SubstituteSchemeQueryDto q)
     {
-        (q.Page, q.PageSize) = Infrastructure.PagingGuard.Normalize(q.Page, q.PageSize);
+        (q.Page, q.PageSize) = PagingGuard.Normalize(q.Page, q.PageSize);
         var query = _rep.AsQueryable()
             .WhereIF(q.CompanyId.HasValue, x => x.CompanyId == q.CompanyId!.Value)
             .WhereIF(q.FactoryId.HasValue, x => x.FactoryId == q.FactoryId!.Value)
